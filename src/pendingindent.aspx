@@ -1,0 +1,33 @@
+<%@ Page Language="C#" MasterPageFile="~/Stores/StoresMaster.master" AutoEventWireup="true" CodeFile="pendingindent.aspx.cs" Inherits="Stores_pendingindent" Title="Untitled Page" %>
+<%@ Register Assembly="System.Web.Entity, Version=3.5.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089" Namespace="System.Data.Objects.DataClasses" TagPrefix="cc1" %>
+<asp:Content ID="Content1" ContentPlaceHolderID="StoresPlaceHolder" Runat="Server">
+    <div id="IndentBody">
+     <table width="50%" cellspacing="0" cellpadding="2" class="popupTable">
+       
+        <tr>
+            <td align="left"  style="color: #FFFFFF; background:#A5A5A5;">
+                S.No.
+            </td>
+            <td align="left" style="color: #FFFFFF;background:#A5A5A5; width:60%">
+                Department Name
+            </td>
+            
+            <td align="left" style="color: #FFFFFF;background:#A5A5A5">
+                Count
+            </td>
+            <td align="left" style="color: #FFFFFF;background:#A5A5A5">
+                &nbsp;
+            </td>
+        </tr>
+      </table>
+    </div>
+    <div id="DivDeptDetails" style="padding-left: 193px;"></div>
+    <div id="DivDepttItemsDetails" ></div>
+    <table>
+      <tr>
+          <td>
+             <input type="button" id="btnback" value="Back" class="buttonStyle" style="width:60px" onclick="DeptItemInBack()"/>
+          </td>
+      </tr>
+   </table> 
+</asp:Content>

@@ -1,0 +1,2 @@
+public partial class Stores_stockregister {
+}
