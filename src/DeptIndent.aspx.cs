@@ -11,7 +11,6 @@ using System.Text;
 using NsCAPDAL;
 using Ajax;
 using System.Web.SessionState;
-using NsCAPCommon;
 
 public class DeptIndent : System.Web.UI.Page,IRequiresSessionState
 {

@@ -4,7 +4,7 @@ using System.Text;
 using System.Web;
 using System.Web.UI.HtmlControls;
 using Ajax;
-using BridaRia;
+using NsCAPDAL;
 public partial class Stores_DeptIssuesReport : System.Web.UI.Page
 {
     protected void Page_Load(object sender, EventArgs e)
@@ -24,7 +24,7 @@ public partial class Stores_DeptIssuesReport : System.Web.UI.Page
     [AjaxMethod()]
     public string getCategories()
     {
-        SyreVoDAL _DAL = new SyreVoDAL();
+        CAPStoresDAL _DAL = new CAPStoresDAL();
         DataTable _dt = _DAL.getCategories();
         StringBuilder _sb = new StringBuilder();
 
@@ -43,7 +43,7 @@ public partial class Stores_DeptIssuesReport : System.Web.UI.Page
     [AjaxMethod()]
     public string getSubCategories(Int32 CatId)
     {
-        SyreVoDAL _DAL = new SyreVoDAL();
+        CAPStoresDAL _DAL = new CAPStoresDAL();
         DataTable _dt = _DAL.getSubCategories(CatId);
         StringBuilder _sb = new StringBuilder();
 
@@ -60,7 +60,7 @@ public partial class Stores_DeptIssuesReport : System.Web.UI.Page
     [AjaxMethod()]
     public string getItems(Int32 CatId,Int32 SubCatId)
     {
-        SyreVoDAL _DAL = new SyreVoDAL();
+        CAPStoresDAL _DAL = new CAPStoresDAL();
         DataTable _dt = _DAL.getItems(CatId, SubCatId);
         StringBuilder _sb = new StringBuilder();
 
@@ -77,7 +77,7 @@ public partial class Stores_DeptIssuesReport : System.Web.UI.Page
     [AjaxMethod()]
     public string getConsumables(Int32 EquipmentId)
     {
-        SyreVoDAL _DAL = new SyreVoDAL();
+        CAPStoresDAL _DAL = new CAPStoresDAL();
         DataTable _dt = _DAL.GetConsumables(EquipmentId);
         StringBuilder _sb = new StringBuilder();
 
@@ -100,7 +100,7 @@ public partial class Stores_DeptIssuesReport : System.Web.UI.Page
         Int32 _DeptId = Convert.ToInt16(Session["DepartmentId"]);
        
         StringBuilder _sb = new StringBuilder();
-        SyreVoDAL _DAL = new SyreVoDAL();
+        CAPStoresDAL _DAL = new CAPStoresDAL();
         DataTable _dt = _DAL.GetEquipmentListByDepartment(_DeptId);
 
         _sb.Append("<select id='ddlEquipment' style='width:60%' onchange='_loadConsumables()' >");
@@ -136,7 +136,7 @@ public partial class Stores_DeptIssuesReport : System.Web.UI.Page
             }
         }
 
-        SyreVoDAL _DAL = new SyreVoDAL();
+        CAPStoresDAL _DAL = new CAPStoresDAL();
 
         // Dates arrive in the display format and are converted before the query; both are
         // converted in place, so the heading built above keeps the user's original text.

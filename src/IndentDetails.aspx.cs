@@ -6,8 +6,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using NsCap.Core;
-using NsCap.Core.SupportClasses;
 using NsCAPBO;
 using NsCAPDAL;
 using Ajax;

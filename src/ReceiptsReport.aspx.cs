@@ -3,7 +3,7 @@ using System.Data;
 using System.Text;
 using System.Web;
 using Ajax;
-using BridaRia;
+using NsCAPDAL;
 
 public partial class Stores_ReceiptsReport : System.Web.UI.Page
 {
@@ -19,7 +19,7 @@ public partial class Stores_ReceiptsReport : System.Web.UI.Page
     public string getSuppliers()
     {
 
-        SyreVoDAL _DAL = new SyreVoDAL();
+        CAPStoresDAL _DAL = new CAPStoresDAL();
         StringBuilder _sb = new StringBuilder();
         // Zeros are passed for all three filters; with no rows the method returns an empty string
         // rather than an empty select.
@@ -40,7 +40,7 @@ public partial class Stores_ReceiptsReport : System.Web.UI.Page
     [AjaxMethod()]
     public string getCategories()
     {
-        SyreVoDAL _DAL = new SyreVoDAL();
+        CAPStoresDAL _DAL = new CAPStoresDAL();
         DataTable _dt = _DAL.getCategories();
         StringBuilder _sb = new StringBuilder();
 
@@ -57,7 +57,7 @@ public partial class Stores_ReceiptsReport : System.Web.UI.Page
     [AjaxMethod()]
     public string getSubCategories(Int32 CatId)
     {
-        SyreVoDAL _DAL = new SyreVoDAL();
+        CAPStoresDAL _DAL = new CAPStoresDAL();
         DataTable _dt = _DAL.getSubCategories(CatId);
         StringBuilder _sb = new StringBuilder();
 
@@ -74,7 +74,7 @@ public partial class Stores_ReceiptsReport : System.Web.UI.Page
     [AjaxMethod()]
     public string getItems()
     {
-        SyreVoDAL _DAL = new SyreVoDAL();
+        CAPStoresDAL _DAL = new CAPStoresDAL();
         // Items are loaded with category and sub-category 0, so this list does not follow the
         // category dropdowns.
         DataTable _dt = _DAL.getItems(0, 0);
@@ -93,7 +93,7 @@ public partial class Stores_ReceiptsReport : System.Web.UI.Page
     [AjaxMethod(HttpSessionStateRequirement.ReadWrite)]
     public string getPos(int SupplierId, int ItemId)
     {
-        SyreVoDAL _DAL = new SyreVoDAL();
+        CAPStoresDAL _DAL = new CAPStoresDAL();
         StringBuilder _sb = new StringBuilder();
 
         Int32 _DepartmentId = 0;
@@ -143,7 +143,7 @@ public partial class Stores_ReceiptsReport : System.Web.UI.Page
     [AjaxMethod()]
     public string getGrnNo(int PoId)
     {
-        SyreVoDAL _DAL = new SyreVoDAL();
+        CAPStoresDAL _DAL = new CAPStoresDAL();
         DataTable _dt = _DAL.GetGrnNo(PoId);
         StringBuilder _sb = new StringBuilder();
 
@@ -181,7 +181,7 @@ public partial class Stores_ReceiptsReport : System.Web.UI.Page
         }
         if (_DepartmentId > 0)
         {
-            SyreVoDAL _DAL = new SyreVoDAL();
+            CAPStoresDAL _DAL = new CAPStoresDAL();
             FromDate = General.DateConversion(FromDate);
             ToDate = General.DateConversion(ToDate);
             DataSet _ds = _DAL.GetReceitsBySupplierItemAndPo(SupplierId, ItemId, _DepartmentId, PoId, FromDate, ToDate, _Type);
@@ -292,7 +292,7 @@ public partial class Stores_ReceiptsReport : System.Web.UI.Page
         }
         if (_DepartmentId > 0)
         {
-            SyreVoDAL _DAL = new SyreVoDAL();
+            CAPStoresDAL _DAL = new CAPStoresDAL();
             DataSet _ds = _DAL.GetGrnDetails(PoId, _DepartmentId);
             if (_ds != null && _ds.Tables.Count > 0 && _ds.Tables[0].Rows.Count > 0)
             {

@@ -48,4 +48,14 @@ public partial class Stores_UnitsMaster : System.Web.UI.Page
         clear();
         btnSave.Text = "Save";
     }
+
+    void clear()
+    {
+        txtCode.Text = "";
+        txtName.Text = "";
+        txtMeasurment.Text = "";
+        txtfrmls.Text = "";
+        chkFormula.Checked = false;
+        chkFormula_CheckedChanged(chkFormula, EventArgs.Empty);
+    }
 }

@@ -9,7 +9,7 @@ using System.Data;
 /// <summary>
 /// Postback page for issuing stationery to the session's department via a GridView.
 /// </summary>
-public class DeptStationeryIssue : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState
+public partial class DeptStationeryIssue : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState
 {
      private CAPStoresDAL dalStationery;
     protected Label lblError;
@@ -23,6 +23,7 @@ public class DeptStationeryIssue : System.Web.UI.Page, System.Web.SessionState.I
 
         if (!IsPostBack)
         {
+            dtpSI.Value = (DateTime.Now).ToString(ddmmyyyy);
             try
             {
                 dalStationery = new CAPStoresDAL();

@@ -11,7 +11,6 @@ using System.Text;
 using System.Web.SessionState;
 using NsCAPDAL;
 using Ajax;
-using NsCAPCommon;
 
 public class Stores_stockadjustment : System.Web.UI.Page,IRequiresSessionState
 {

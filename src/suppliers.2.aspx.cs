@@ -10,7 +10,7 @@ using NsCAPDAL;
 /// Empty page class; the generated stores_suppliers_aspx handler derives from it, so it must stay
 /// public.
 /// </summary>
-public class Suppliers : System.Web.UI.Page
+public partial class Suppliers : System.Web.UI.Page
 {
     
 }

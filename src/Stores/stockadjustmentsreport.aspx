@@ -1,5 +1,5 @@
 <%@ Page Language="C#" MasterPageFile="~/Stores/StoresMaster.master" AutoEventWireup="true"
-    CodeFile="StocksAdjustmentReport.Aspx.cs" Inherits="Stores_stockadjustmentsreport" Title="Untitled Page" %>
+    CodeBehind="StocksAdjustmentReport.Aspx.cs" Inherits="Stores_stockadjustmentsreport" Title="Untitled Page" %>
 
 <asp:Content ID="Content1" ContentPlaceHolderID="StoresPlaceHolder" runat="server">
 </asp:Content>

@@ -1,4 +1,4 @@
-<%@ Page Title="Untitled Page" Language="C#" MasterPageFile="~/Stores/StoresMaster.master" AutoEventWireup="true" CodeFile="Stocks.aspx.cs" Inherits="Stores_Stocks" %>
+<%@ Page Title="Untitled Page" Language="C#" MasterPageFile="~/Stores/StoresMaster.master" AutoEventWireup="true" CodeBehind="Stocks.aspx.cs" Inherits="Stores_Stocks" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="StoresPlaceHolder" Runat="Server">
 
   <!--Current Stocks Details --> 

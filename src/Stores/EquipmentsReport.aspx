@@ -1,4 +1,4 @@
-<%@ Page Language="C#" MasterPageFile="~/Stores/StoresMaster.master" AutoEventWireup="true" CodeFile="EquipmentsReport.aspx.cs" Inherits="Stores_EquipmentsReport" Title="Untitled Page" %>
+<%@ Page Language="C#" MasterPageFile="~/Stores/StoresMaster.master" AutoEventWireup="true" CodeBehind="EquipmentsReport.aspx.cs" Inherits="Stores_EquipmentsReport" Title="Untitled Page" %>
 
 <asp:Content ID="Content1" ContentPlaceHolderID="StoresPlaceHolder" Runat="Server">
     <div id="Div1">

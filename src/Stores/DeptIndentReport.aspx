@@ -1,5 +1,5 @@
 <%@ Page Title="Untitled Page" Language="C#" MasterPageFile="~/Stores/StoresMaster.master"
-    AutoEventWireup="true" CodeFile="DeptIndentReport.aspx.cs" Inherits="Stores_DeptIndentReport" %>
+    AutoEventWireup="true" CodeBehind="DeptIndentReport.aspx.cs" Inherits="Stores_DeptIndentReport" %>
 
 <asp:Content ID="Content1" ContentPlaceHolderID="StoresPlaceHolder" runat="Server">
 

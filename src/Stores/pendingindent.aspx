@@ -1,4 +1,4 @@
-<%@ Page Language="C#" MasterPageFile="~/Stores/StoresMaster.master" AutoEventWireup="true" CodeFile="pendingindent.aspx.cs" Inherits="Stores_pendingindent" Title="Untitled Page" %>
+<%@ Page Language="C#" MasterPageFile="~/Stores/StoresMaster.master" AutoEventWireup="true" CodeBehind="pendingindent.aspx.cs" Inherits="Stores_pendingindent" Title="Untitled Page" %>
 <%@ Register Assembly="System.Web.Entity, Version=3.5.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089" Namespace="System.Data.Objects.DataClasses" TagPrefix="cc1" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="StoresPlaceHolder" Runat="Server">
     <div id="IndentBody">

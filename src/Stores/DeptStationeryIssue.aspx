@@ -1,4 +1,4 @@
-<%@ page language="C#" masterpagefile="StoresMaster.master" autoeventwireup="true" codefile="DeptStationeryIssue.aspx.cs" inherits="DeptStationeryIssue" title="Untitled Page" %>
+<%@ page language="C#" masterpagefile="StoresMaster.master" autoeventwireup="true" CodeBehind="DeptStationeryIssue.aspx.cs" inherits="DeptStationeryIssue" title="Untitled Page" %>
 
 <asp:content ID="Content1" runat="server" contentplaceholderid="StoresPlaceHolder">
 

@@ -1,5 +1,5 @@
 <%@ Page Language="C#" MasterPageFile="~/Stores/StoresMaster.master" AutoEventWireup="true"
-    CodeFile="LabExperiments.aspx.cs" Inherits="LabExperiments" Title="Expriments" %>
+    CodeBehind="LabExperiments.aspx.cs" Inherits="LabExperiments" Title="Expriments" %>
 
 <asp:Content ID="Content1" ContentPlaceHolderID="StoresPlaceHolder" runat="Server">
 

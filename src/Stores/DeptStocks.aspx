@@ -1,4 +1,4 @@
-<%@ Page Language="C#" MasterPageFile="~/Stores/StoresMaster.master" AutoEventWireup="true" CodeFile="DeptStocks.aspx.cs" Inherits="Stores_DeptStocks" Title="Untitled Page" %>
+<%@ Page Language="C#" MasterPageFile="~/Stores/StoresMaster.master" AutoEventWireup="true" CodeBehind="DeptStocks.aspx.cs" Inherits="Stores_DeptStocks" Title="Untitled Page" %>
  <asp:Content ID="Content1" ContentPlaceHolderID="StoresPlaceHolder" Runat="Server">
  <script  language="javascript" type="text/javascript">
  var _ddlCategories;

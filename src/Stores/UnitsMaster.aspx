@@ -1,8 +1,55 @@
 <%@ Page Title="Untitled Page" Language="C#" MasterPageFile="~/Stores/StoresMaster.master" AutoEventWireup="true"
-    CodeFile="UnitsMaster.aspx.cs" Inherits="Stores_UnitsMaster" %>
+    CodeBehind="UnitsMaster.aspx.cs" Inherits="Stores_UnitsMaster" %>
 
 <asp:Content ID="Content1" ContentPlaceHolderID="StoresPlaceHolder" runat="Server">
     <script language="javascript" type="text/javascript">
+    function _onBodyLoad()
+    {
+        GetPermissions();
+    }
+    function getUnits()
+    {
+        Stores_UnitsMaster.getUnits(CanEdit, CanDelete, function (response) {
+            $('#divUnits').html(response.error ? response.error.Message : response.value);
+        });
+    }
+    function OnNewItemClick()
+    {
+        document.getElementById('<%= txtName.ClientID %>').value = '';
+        var code = document.getElementById('<%= txtCode.ClientID %>');
+        code.value = '';
+        code.focus();
+    }
+    function OnEditUnits(ctl)
+    {
+        var row = $(ctl).closest('tr');
+        var cell = row.children().eq(1);
+        var name = cell.text();
+        cell.html("<input type='text' id='txtEditUnit'/> <input type='button' class='buttonStyle' value='Update' onclick='OnUpdateUnit(" + row.attr('name') + ")'/>"
+            + " <input type='button' class='buttonStyle' value='Cancel' onclick='getUnits()'/>");
+        $('#txtEditUnit').val(name).focus();
+    }
+    function OnUpdateUnit(id)
+    {
+        var name = $.trim($('#txtEditUnit').val());
+        if (name == '') {
+            alert('Please enter the unit name');
+            return;
+        }
+        Stores_UnitsMaster.SaveEditDeleteUnits(id, name, 'U', onUnitSaved);
+    }
+    function OnDeleteUnits(id)
+    {
+        if (confirm('Do you want to delete this unit?'))
+            Stores_UnitsMaster.SaveEditDeleteUnits(id, '', 'D', onUnitSaved);
+    }
+    function onUnitSaved(response)
+    {
+        var message = response.error ? response.error.Message : response.value;
+        if (message != '')
+            alert(message);
+        getUnits();
+    }
     function ValidateFormula()
 			{	var blnValid;
 				var strtxteqn=document.getElementById('txtfrmls').value;
@@ -67,7 +114,7 @@
                 Is Formula
             </td>
             <td>
-                <asp:CheckBox ID="chkFormula" runat="server" Text=" " AutoPostBack="True" OnCheckedChanged="chkFormula_CheckedChanged" />
+                <asp:CheckBox ID="chkFormula" ClientIDMode="Static" runat="server" Text=" " AutoPostBack="True" OnCheckedChanged="chkFormula_CheckedChanged" />
             </td>
         </tr>
         <tr>
@@ -89,7 +136,7 @@
                                 Usage Formula
                             </td>
                             <td>
-                                <asp:TextBox ID="txtfrmls" runat="server" CssClass="textStyle" Width="150px" TextMode="MultiLine"
+                                <asp:TextBox ID="txtfrmls" ClientIDMode="Static" runat="server" CssClass="textStyle" Width="150px" TextMode="MultiLine"
                                     onkeyup="ValidateFormula()"></asp:TextBox>
                                 <asp:RequiredFieldValidator ID="rfvFr" runat="server" Display="Dynamic" ErrorMessage="*"
                                     ControlToValidate="txtfrmls" CssClass="style21" Enabled="False" Width="1%"></asp:RequiredFieldValidator>
@@ -108,4 +155,5 @@
             </td>
         </tr>
     </table>
+    <div id="divUnits"></div>
 </asp:Content>

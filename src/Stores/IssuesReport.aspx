@@ -1,5 +1,5 @@
 <%@ Page Language="C#" MasterPageFile="~/Stores/StoresMaster.master" AutoEventWireup="true"
-    CodeFile="IssuesReport.aspx.cs" Inherits="Stores_IssuesReport" Title="Untitled Page" %>
+    CodeBehind="IssuesReport.aspx.cs" Inherits="Stores_IssuesReport" Title="Untitled Page" %>
 
 <asp:Content ID="Content1" ContentPlaceHolderID="StoresPlaceHolder" runat="server">
 

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" MasterPageFile="~/Stores/StoresMaster.master" AutoEventWireup="true" CodeFile="LabEquipment.aspx.cs" Inherits="LabEquipment" Title="Lab Equipment" %>
+<%@ Page Language="C#" MasterPageFile="~/Stores/StoresMaster.master" AutoEventWireup="true" CodeBehind="LabEquipment.aspx.cs" Inherits="LabEquipment" Title="Lab Equipment" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="StoresPlaceHolder" Runat="Server">
 
     <script language="javascript" type="text/javascript">

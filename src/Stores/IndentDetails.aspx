@@ -1,5 +1,5 @@
 <%@ Page Title="Untitled Page" Language="C#" MasterPageFile="~/Stores/StoresMaster.master" AutoEventWireup="true"
-    CodeFile="IndentDetails.aspx.cs" Inherits="Stores_IndentDetails" %>
+    CodeBehind="IndentDetails.aspx.cs" Inherits="Stores_IndentDetails" %>
 
 <asp:Content ID="Content1" ContentPlaceHolderID="StoresPlaceHolder" runat="Server">
     <script language="javascript" src="IndentAjaxScripts.js" type="text/javascript">
