@@ -22,3 +22,23 @@ function ExportReport() {
     link.click();
     document.body.removeChild(link);
 }
+
+// Quantity and price boxes take digits and one decimal point only.
+function validate(e) {
+    var key = e.which || e.keyCode;
+    var ctl = e.target || e.srcElement;
+    if (key < 32 || (key >= 48 && key <= 57) || (key == 46 && ctl.value.indexOf('.') < 0))
+        return true;
+    if (e.preventDefault) e.preventDefault();
+    return false;
+}
+
+// A quantity box left empty goes back to 0.
+function validateEmpty(ctl) {
+    if (ctl.value.replace(/\s/g, '') == '')
+        ctl.value = '0';
+}
+
+function selectContent(ctl) {
+    ctl.select();
+}

@@ -42,73 +42,123 @@ namespace NsCAPDAL
         }
         #endregion
 
-        #region Later issues
+        #region Categories, sub categories and items
         public DataTable getCategories()
         {
-            throw new NotImplementedException();
+            return StoresDb.Query("SELECT CatId, CatName FROM Categories ORDER BY CatName");
         }
 
         public DataTable getSubCategories(int CatId)
         {
-            throw new NotImplementedException();
+            return StoresDb.Query("SELECT SubCatId, SubCatName, CatId FROM SubCategories WHERE CatId = @CatId ORDER BY SubCatName", "@CatId", CatId);
         }
 
+        /// <summary>Items of a category and sub category; 0 for either leaves it open.</summary>
         public DataTable getItems(int CatId, int SubCatId)
         {
-            throw new NotImplementedException();
+            return StoresDb.Query("SELECT i.ItemId, i.ItemName, i.CatId, i.SubCatId, i.UnitId, u.UnitName, i.EstPrice FROM Items i LEFT JOIN Units u ON u.UnitId = i.UnitId"
+                + " WHERE (@CatId = 0 OR i.CatId = @CatId) AND (@SubCatId = 0 OR i.SubCatId = @SubCatId) ORDER BY i.ItemName",
+                "@CatId", CatId, "@SubCatId", SubCatId);
         }
 
+        /// <summary>TranType "I" adds, "U" renames, "D" deletes.</summary>
         public string InsertUpdateDeleteSubCategory(int Id, string Name, int CatId, string TranType)
         {
-            throw new NotImplementedException();
+            return StoresDb.Save(db =>
+            {
+                if (TranType == "I")
+                    db.Exec("INSERT INTO SubCategories (SubCatName, CatId) VALUES (@Name, @CatId)", "@Name", Name, "@CatId", CatId);
+                else if (TranType == "U")
+                    db.Exec("UPDATE SubCategories SET SubCatName = @Name WHERE SubCatId = @Id", "@Name", Name, "@Id", Id);
+                else if (TranType == "D")
+                    db.Exec("DELETE FROM SubCategories WHERE SubCatId = @Id", "@Id", Id);
+            });
         }
 
+        /// <summary>TranType "I" adds, "U" changes, "D" deletes.</summary>
         public string InsertUpdateDeleteItems(int Id, string Name, int CatId, int SubCatId, int UnitId, string TranType, double EstPrice)
         {
-            throw new NotImplementedException();
+            return StoresDb.Save(db =>
+            {
+                object[] values = { "@Id", Id, "@Name", Name, "@CatId", CatId, "@SubCatId", SubCatId, "@UnitId", UnitId, "@EstPrice", EstPrice };
+                if (TranType == "I")
+                    db.Exec("INSERT INTO Items (ItemName, CatId, SubCatId, UnitId, EstPrice) VALUES (@Name, @CatId, @SubCatId, @UnitId, @EstPrice)", values);
+                else if (TranType == "U")
+                    db.Exec("UPDATE Items SET ItemName = @Name, CatId = @CatId, SubCatId = @SubCatId, UnitId = @UnitId, EstPrice = @EstPrice WHERE ItemId = @Id", values);
+                else if (TranType == "D")
+                    db.Exec("DELETE FROM Items WHERE ItemId = @Id", values);
+            });
         }
+        #endregion
 
+        #region Furniture and other item types
+        /// <summary>ActionType "I" adds, "U" renames an item type of the one-letter kind ItemType.</summary>
         public string InsertUpdateFurniture(int Id, string ItemName, char ActionType, char ItemType)
         {
-            throw new NotImplementedException();
+            return StoresDb.Save(db =>
+            {
+                if (ActionType == 'I')
+                    db.Exec("INSERT INTO OtherItems (ItemName, ItemType) VALUES (@Name, @Type)", "@Name", ItemName, "@Type", ItemType.ToString());
+                else
+                    db.Exec("UPDATE OtherItems SET ItemName = @Name WHERE ItemId = @Id AND ItemType = @Type", "@Name", ItemName, "@Id", Id, "@Type", ItemType.ToString());
+            });
         }
 
         public DataTable GetFurnitureTypes(char ItemType)
         {
-            throw new NotImplementedException();
+            return StoresDb.Query("SELECT ItemId, ItemName FROM OtherItems WHERE ItemType = @Type ORDER BY ItemName", "@Type", ItemType.ToString());
         }
 
         public string DeleteFurniture(int Id, char ItemType)
         {
-            throw new NotImplementedException();
+            return StoresDb.Save(db => db.Exec("DELETE FROM OtherItems WHERE ItemId = @Id AND ItemType = @Type", "@Id", Id, "@Type", ItemType.ToString()));
         }
 
+        /// <summary>The other-item types ("O") with the balance the miscellaneous issue draws on.</summary>
         public DataTable GetOtherItems()
         {
-            throw new NotImplementedException();
+            return StoresDb.Query("SELECT ItemId AS OthersId, ItemName AS OthersType, BalanceQty FROM OtherItems WHERE ItemType = 'O' ORDER BY ItemName");
         }
+        #endregion
 
-        public string InsertOtherItemsIssues(string IssueDate, DataTable Items, int DepartmentId)
-        {
-            throw new NotImplementedException();
-        }
-
+        #region Suppliers
+        /// <summary>SupId 0 adds the supplier, otherwise changes it.</summary>
         public string InsertUpdateSupplier(int SupId, string SupName, string Location, string Address, string ContactPerson, string Phone, string Email, string Website, int CatId, int SubCatId, int ItemId)
         {
-            throw new NotImplementedException();
+            return StoresDb.Save(db =>
+            {
+                object[] values = { "@Id", SupId, "@Name", SupName, "@Location", Location, "@Address", Address, "@Person", ContactPerson, "@Phone", Phone,
+                    "@Email", Email, "@Web", Website, "@CatId", CatId, "@SubCatId", SubCatId, "@ItemId", ItemId };
+                if (SupId == 0)
+                    db.Exec("INSERT INTO Suppliers (SupplierName, Location, Address, ContactPerson, Phone, EmailID, WebSite, CatId, SubCatId, ItemId)"
+                        + " VALUES (@Name, @Location, @Address, @Person, @Phone, @Email, @Web, @CatId, @SubCatId, @ItemId)", values);
+                else
+                    db.Exec("UPDATE Suppliers SET SupplierName = @Name, Location = @Location, Address = @Address, ContactPerson = @Person, Phone = @Phone,"
+                        + " EmailID = @Email, WebSite = @Web, CatId = @CatId, SubCatId = @SubCatId, ItemId = @ItemId WHERE SupplierId = @Id", values);
+            });
         }
 
+        /// <summary>Suppliers of a category; a supplier with no sub category or item serves all of them, and 0 leaves a filter open.</summary>
         public DataTable GetSuppliers(int CatId, int SubCatId, int ItemId)
         {
-            throw new NotImplementedException();
+            return StoresDb.Query("SELECT SupplierId, SupplierName, Location, Address, ContactPerson, Phone, EmailID, WebSite, CatId, SubCatId, ItemId FROM Suppliers"
+                + " WHERE (@CatId = 0 OR CatId = @CatId) AND (@SubCatId = 0 OR SubCatId IN (0, @SubCatId)) AND (@ItemId = 0 OR ItemId IN (0, @ItemId)) ORDER BY SupplierName",
+                "@CatId", CatId, "@SubCatId", SubCatId, "@ItemId", ItemId);
         }
 
         public DataTable GetSuppliers()
         {
-            throw new NotImplementedException();
+            return GetSuppliers(0, 0, 0);
         }
 
         public string DeleteSupplier(int SupplierId)
+        {
+            return StoresDb.Save(db => db.Exec("DELETE FROM Suppliers WHERE SupplierId = @Id", "@Id", SupplierId));
+        }
+        #endregion
+
+        #region Later issues
+        public string InsertOtherItemsIssues(string IssueDate, DataTable Items, int DepartmentId)
         {
             throw new NotImplementedException();
         }

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" MasterPageFile="~/Stores/StoresMaster.master" AutoEventWireup="true" Inherits="DeptMiscIssue" Title="Issues" culture="Auto" uiculture="Auto" Codebehind="DeptMiscIssue.aspx.cs" %>
+<%@ Page Language="C#" MasterPageFile="~/Stores/StoresMaster.master" AutoEventWireup="true" Inherits="DeptMiscIssue" Title="Issues" culture="auto" uiculture="auto" Codebehind="DeptMiscIssue.aspx.cs" %>
 <asp:Content ContentPlaceHolderID="StoresPlaceHolder" runat="Server">
 <script language="javascript" type="text/javascript">
 function OTRowCheckBoxClick(rowno,e)

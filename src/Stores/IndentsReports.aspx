@@ -1,5 +1,5 @@
 <%@ Page Language="C#" MasterPageFile="~/Stores/StoresMaster.master" AutoEventWireup="true"
-    Inherits="Stores_IndentsReports" culture="Auto" uiculture="Auto" Title="Untitled Page" Codebehind="IndentsReports.aspx.cs" %>
+    Inherits="Stores_IndentsReports" culture="auto" uiculture="auto" Title="Untitled Page" Codebehind="IndentsReports.aspx.cs" %>
 
 <asp:Content ContentPlaceHolderID="StoresPlaceHolder" runat="Server">
 <script src="../Guru_Stores.js?q=6" language="javascript" type="text/javascript"></script>
