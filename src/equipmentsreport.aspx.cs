@@ -12,11 +12,11 @@ public partial class Stores_EquipmentsReport : System.Web.UI.Page
 {
     protected void Page_Load(object sender, EventArgs e)
     {
+        Ajax.Utility.RegisterTypeForAjax(typeof(Stores_EquipmentsReport));
         if (!IsPostBack)
         {
-            Ajax.Utility.RegisterTypeForAjax(typeof(Stores_EquipmentsReport));
             HtmlGenericControl body = (HtmlGenericControl)Master.FindControl("StoresBody");
-            body.Attributes.Add("onload", "getResults;");
+            body.Attributes.Add("onload", "getResults();");
         }
     }
     [Ajax.AjaxMethod(Ajax.HttpSessionStateRequirement.ReadWrite)]
@@ -87,5 +87,30 @@ public partial class Stores_EquipmentsReport : System.Web.UI.Page
             _resultshtml.Append("<span class='spanLink'>Sorry, your session has expired</span>");
         }
         return _resultshtml.ToString();
+    }
+
+    protected void btnShowAll_Click(object sender, EventArgs e)
+    {
+        BindEquipment(null);
+    }
+    protected void btnGet_Click(object sender, EventArgs e)
+    {
+        BindEquipment(ddlStatus.SelectedItem.Text);
+    }
+    /// <summary>Binds grdEquip to the department's equipment, only that of the given status unless it is null.</summary>
+    void BindEquipment(string status)
+    {
+        int DeptId = Int32.Parse(Session["DepartmentId"].ToString());
+        if (Session["LevelId"].ToString() == "1")
+        {
+            DeptId = General.GetAdminDepartmentId();
+        }
+        DataView dv = new CAPStoresDAL().getEquipmentReportDetails(DeptId).DefaultView;
+        if (status != null)
+        {
+            dv.RowFilter = "Status = '" + status + "'";
+        }
+        grdEquip.DataSource = dv;
+        grdEquip.DataBind();
     }
 }

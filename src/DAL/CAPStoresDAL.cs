@@ -157,58 +157,107 @@ namespace NsCAPDAL
         }
         #endregion
 
-        #region Later issues
-        public string InsertOtherItemsIssues(string IssueDate, DataTable Items, int DepartmentId)
-        {
-            throw new NotImplementedException();
-        }
-
+        #region Labs, equipment and experiments
         public DataTable GetLabsByDepartment(int DepartmentId)
         {
-            throw new NotImplementedException();
+            return StoresDb.Query("SELECT LabId, LabName FROM Labs WHERE DepartmentId = @DepartmentId ORDER BY LabName", "@DepartmentId", DepartmentId);
         }
 
         public DataTable GetEquipmentList(int LabId)
         {
-            throw new NotImplementedException();
+            return StoresDb.Query("SELECT EquipmentId, EquipmentType, strftime('%d/%m/%Y', InstallDate) AS InstallDate FROM Equipments WHERE LabId = @LabId ORDER BY EquipmentType",
+                "@LabId", LabId);
         }
 
+        /// <summary>The equipment of every lab of the department, with its lab.</summary>
+        public DataTable GetEquipmentListByDepartment(int DepartmentId)
+        {
+            return StoresDb.Query("SELECT e.EquipmentId, e.EquipmentType, l.LabName FROM Equipments e JOIN Labs l ON l.LabId = e.LabId"
+                + " WHERE l.DepartmentId = @DepartmentId ORDER BY l.LabName, e.EquipmentType", "@DepartmentId", DepartmentId);
+        }
+
+        /// <summary>The department's equipment with its service dates and status.</summary>
+        public DataTable getEquipmentReportDetails(int DepartmentId)
+        {
+            return StoresDb.Query("SELECT e.EquipmentId, l.LabName, e.EquipmentType, COALESCE(strftime('%d/%m/%Y', e.InstallDate), '') AS InstallDate, e.ContactName,"
+                + " COALESCE(strftime('%d/%m/%Y', e.LastService), '') AS LastService, COALESCE(strftime('%d/%m/%Y', e.NextService), '') AS NextService, e.Status"
+                + " FROM Equipments e JOIN Labs l ON l.LabId = e.LabId WHERE l.DepartmentId = @DepartmentId ORDER BY l.LabName, e.EquipmentType",
+                "@DepartmentId", DepartmentId);
+        }
+
+        /// <summary>The equipment's details, dates as dd/MM/yyyy for the form.</summary>
+        public DataTable GetEquipmentDetails(int EquipmentId)
+        {
+            return StoresDb.Query("SELECT EquipmentId, EquipmentType, LabId, strftime('%d/%m/%Y', InstallDate) AS InstallDate, ContactName, Phone, Mobile,"
+                + " strftime('%d/%m/%Y', LastService) AS LastService, strftime('%d/%m/%Y', NextService) AS NextService, Remarks, Status"
+                + " FROM Equipments WHERE EquipmentId = @Id", "@Id", EquipmentId);
+        }
+
+        /// <summary>EquipId 0 adds the equipment to the lab, otherwise changes it.</summary>
         public string InsertUpdateEquipmentType(int EquipId, string EquipType, string InstallDate, string ContactName, string Phone, string Mobile, string LastService, string NextService, string Remarks, int LabId)
         {
-            throw new NotImplementedException();
+            return StoresDb.Save(db =>
+            {
+                object[] values = { "@Id", EquipId, "@Type", EquipType, "@Install", InstallDate, "@Contact", ContactName, "@Phone", Phone, "@Mobile", Mobile,
+                    "@Last", LastService, "@Next", NextService, "@Remarks", Remarks, "@LabId", LabId };
+                if (EquipId == 0)
+                    db.Exec("INSERT INTO Equipments (EquipmentType, InstallDate, ContactName, Phone, Mobile, LastService, NextService, Remarks, LabId)"
+                        + " VALUES (@Type, @Install, @Contact, @Phone, @Mobile, @Last, @Next, @Remarks, @LabId)", values);
+                else
+                    db.Exec("UPDATE Equipments SET EquipmentType = @Type, InstallDate = @Install, ContactName = @Contact, Phone = @Phone, Mobile = @Mobile,"
+                        + " LastService = @Last, NextService = @Next, Remarks = @Remarks, LabId = @LabId WHERE EquipmentId = @Id", values);
+            });
         }
 
         public string DeleteEquipmentType(int EquipId)
         {
-            throw new NotImplementedException();
+            return StoresDb.Save(db =>
+            {
+                db.Exec("DELETE FROM ExperimentEquipments WHERE EquipmentId = @Id", "@Id", EquipId);
+                db.Exec("DELETE FROM Equipments WHERE EquipmentId = @Id", "@Id", EquipId);
+            });
         }
 
-        public DataTable GetEquipmentDetails(int EquipmentId)
-        {
-            throw new NotImplementedException();
-        }
-
+        /// <summary>ExpId 0 adds the experiment; EquipIds are the comma-separated equipment it uses.</summary>
         public string InsertUpdateExperiments(int ExpId, int LabId, string Experiment, string Description, string EquipIds)
         {
-            throw new NotImplementedException();
+            return StoresDb.Save(db =>
+            {
+                object[] values = { "@Id", ExpId, "@LabId", LabId, "@Experiment", Experiment, "@Description", Description };
+                long id = ExpId;
+                if (ExpId == 0)
+                {
+                    db.Exec("INSERT INTO Experiments (LabId, Experiment, Description) VALUES (@LabId, @Experiment, @Description)", values);
+                    id = db.LastId();
+                }
+                else
+                    db.Exec("UPDATE Experiments SET LabId = @LabId, Experiment = @Experiment, Description = @Description WHERE ExperimentId = @Id", values);
+                db.Exec("DELETE FROM ExperimentEquipments WHERE ExperimentId = @Id", "@Id", id);
+                foreach (string equipId in EquipIds.Split(','))
+                    db.Exec("INSERT INTO ExperimentEquipments (ExperimentId, EquipmentId) VALUES (@Id, @EquipId)", "@Id", id, "@EquipId", int.Parse(equipId));
+            });
         }
 
+        /// <summary>The lab's experiments; Exquipments holds the names of their equipment, each followed by a comma.</summary>
         public DataTable GetExperimentsByLab(int LabId)
         {
-            throw new NotImplementedException();
+            return StoresDb.Query("SELECT x.ExperimentId, x.Experiment, x.Description,"
+                + " COALESCE((SELECT GROUP_CONCAT(Name, '') FROM (SELECT e.EquipmentType || ',' AS Name FROM ExperimentEquipments xe JOIN Equipments e ON e.EquipmentId = xe.EquipmentId"
+                + " WHERE xe.ExperimentId = x.ExperimentId ORDER BY e.EquipmentType)), ',') AS Exquipments FROM Experiments x WHERE x.LabId = @LabId ORDER BY x.Experiment", "@LabId", LabId);
         }
 
         public string DeleteExperiment(int ExpId)
         {
-            throw new NotImplementedException();
+            return StoresDb.Save(db =>
+            {
+                db.Exec("DELETE FROM ExperimentEquipments WHERE ExperimentId = @Id", "@Id", ExpId);
+                db.Exec("DELETE FROM Experiments WHERE ExperimentId = @Id", "@Id", ExpId);
+            });
         }
+        #endregion
 
-        public DataTable getEquipmentReportDetails(int DepartmentId)
-        {
-            throw new NotImplementedException();
-        }
-
-        public DataTable GetEquipmentListByDepartment(int DepartmentId)
+        #region Later issues
+        public string InsertOtherItemsIssues(string IssueDate, DataTable Items, int DepartmentId)
         {
             throw new NotImplementedException();
         }

@@ -1,6 +1,15 @@
 <%@ Page Language="C#" MasterPageFile="~/Stores/StoresMaster.master" AutoEventWireup="true" CodeBehind="EquipmentsReport.aspx.cs" Inherits="Stores_EquipmentsReport" Title="Untitled Page" %>
 
 <asp:Content ID="Content1" ContentPlaceHolderID="StoresPlaceHolder" Runat="Server">
+    <script language="javascript" type="text/javascript">
+    function getResults()
+    {
+        Stores_EquipmentsReport.GetResults(0, 0, 0, '', '', '', function (response) {
+            $('#divResults').html(response.error ? response.error.Message : response.value);
+        });
+    }
+    </script>
+    <div id="divResults"></div>
     <div id="Div1">
         <table class="style17">
             <tr>

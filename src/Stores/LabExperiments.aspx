@@ -84,14 +84,14 @@ function OnWSResponse2(response)
                 userCntl.focus();
                   return;
             }
-            var cntNamedd = $("#ddlExperiment").text();
+            var cntNamedd = $("#ddlExperiment").val();
             var strEname=cntNamedd;
             if(strEname=="")
             { 
                 alert("Please Enter Experiment name ");
                 return;
             }
-            var selValues= $('#lstEquipment :selected');
+            var selValues= $('#lstEquipment option');
             for (var i = 0; i < selValues.length; i++) {
                 strEquipIds = strEquipIds+selValues[i].value +",";
             }
@@ -140,20 +140,20 @@ function OnWSResponse2(response)
         { 
             object=ctl.parentNode.parentNode;
             var userCntl=ctllab[0];
-            userCntl.value=object.cells[0].innerHTML;
             expid = ctl;
-            expid = ctl.parentNode.parentNode.name;
-            $("#ddlExperiment").text(object.cells[1].innerHTML),
+            expid = ctl.parentNode.parentNode.getAttribute('name');
+            document.getElementById("btnUpdateHidden").value = expid;
+            $("#ddlExperiment").val(object.cells[1].innerText),
             $("#spnSAddress").val(object.cells[2].innerHTML);
             
             var objEquips=object.cells[3].innerHTML;
             var EquipAr=objEquips.split(',');
-            var selValues= $('#lstEquipment :selected');
+            var selValues= $('#lstEquipment option');
             for (var i = 0; i < selValues.length; i++) {
                 for(var l=0;l<EquipAr.length;l++)
                     {
                         if($('#lstEquipment option').eq(i).text()== EquipAr[l])
-                            $('#lstEquipment option').eq(i).attr("selected","selected");
+                            $('#lstEquipment option').eq(i).prop("selected",true);
                     }
             }
             document.getElementById("divFormContainer").style.display="block";
@@ -200,7 +200,7 @@ function OnWSResponse2(response)
                 ctl.innerHTML=strMsg;
             }
             document.getElementById("divFormContainer").style.display="none";
-            $("#ddlExperiment").text("");
+            $("#ddlExperiment").val("");
             $("#spnSAddress").val("");
             $("#lstEquipment").val("");
             ResizeIFrame();
