@@ -55,7 +55,7 @@ public partial class DeptReceipts : System.Web.UI.Page
             sb.Append("</tr>");
             foreach (DataRow dr in dtIndentItems.Rows)
             {
-                sb.Append("<tr>");
+                sb.Append("<tr name='" + dr["ItemId"].ToString() + "'>");
                 sb.Append("<td>" + counter.ToString() + "</td>");
                 sb.Append("<td align='left'>" + dr["ItemName"].ToString() + "</td>");
                 sb.Append("<td align='left'>" + dr["UnitName"].ToString() + "</td>");

@@ -42,3 +42,20 @@ function validateEmpty(ctl) {
 function selectContent(ctl) {
     ctl.select();
 }
+
+// The header check box of a list ticks or clears every row that can be ticked, as a click on each would.
+function OnClickHeaderCheckBox(tableId, headerRows, header) {
+    $('#' + tableId + ' tr').each(function () {
+        var chk = $(this).find('input[type=checkbox]').get(0);
+        if (chk && chk != header && !chk.disabled && chk.checked != header.checked) {
+            chk.checked = header.checked;
+            if (chk.onclick) chk.onclick();
+        }
+    });
+}
+
+// A ticked row's quantity and remarks boxes can be filled; RowCheckBoxClick(tableId, rowno, chk) or (rowno, chk).
+function RowCheckBoxClick(tableId, rowno, chk) {
+    chk = chk || rowno;
+    $(chk).closest('tr').find('input[type=text][id^=txt]').prop('disabled', !chk.checked);
+}

@@ -256,53 +256,144 @@ namespace NsCAPDAL
         }
         #endregion
 
-        #region Later issues
-        public string InsertOtherItemsIssues(string IssueDate, DataTable Items, int DepartmentId)
-        {
-            throw new NotImplementedException();
-        }
-
+        #region The department side: indents, its own stock, consumption and receipts
+        /// <summary>The items an equipment consumes.</summary>
         public DataTable GetConsumables(int EquipmentId)
         {
-            throw new NotImplementedException();
+            return StoresDb.Query("SELECT i.ItemId AS ConsumableId, i.ItemName AS ConsumableName FROM Consumables c JOIN Items i ON i.ItemId = c.ItemId"
+                + " WHERE c.EquipmentId = @EquipmentId ORDER BY i.ItemName", "@EquipmentId", EquipmentId);
         }
 
+        // The items of a sub category, or with an equipment the items it consumes, as ConsumableId, ConsumableName, UnitName, EstPrice.
+        const string ItemsOrConsumables = "SELECT i.ItemId AS ConsumableId, i.ItemName AS ConsumableName, u.UnitName, i.EstPrice FROM Items i LEFT JOIN Units u ON u.UnitId = i.UnitId"
+            + " WHERE (@EquipmentId > 0 AND i.ItemId IN (SELECT ItemId FROM Consumables WHERE EquipmentId = @EquipmentId))"
+            + " OR (@EquipmentId <= 0 AND i.CatId = @CatId AND i.SubCatId = @SubCatId) ORDER BY i.ItemName";
+
+        // A department's stock of each item: what it received less what it used.
+        const string DeptStock = "SELECT ItemId AS ConsumableId, SUM(Qty) AS QtyInStock FROM"
+            + " (SELECT ItemId, RecQty AS Qty FROM DeptReceipts WHERE DepartmentId = @DepartmentId"
+            + " UNION ALL SELECT ItemId, -QtyConsumed FROM DeptConsumptions WHERE DepartmentId = @DepartmentId) GROUP BY ItemId";
+
+        DataSet ItemsWithDeptStock(int CatId, int SubCatId, int EquipmentId, int DepartmentId, bool withRequested)
+        {
+            object[] values = { "@CatId", CatId, "@SubCatId", SubCatId, "@EquipmentId", EquipmentId, "@DepartmentId", DepartmentId };
+            DataSet ds = new DataSet();
+            using (StoresDb db = new StoresDb())
+            {
+                ds.Tables.Add(db.Table(ItemsOrConsumables, values));
+                ds.Tables.Add(db.Table(DeptStock, values));
+                if (withRequested)
+                    ds.Tables.Add(db.Table("SELECT d.ItemId AS ConsumableId, SUM(d.Quantity - d.QuantityIssued) AS QtyRequested FROM IndentDetails d"
+                        + " JOIN Indents n ON n.IndentId = d.IndentId WHERE n.DepartmentId = @DepartmentId AND d.Quantity > d.QuantityIssued GROUP BY d.ItemId", values));
+            }
+            return ds;
+        }
+
+        /// <summary>The items to indent or consume, and the department's stock of them.</summary>
         public DataSet getItemsToPlaceIndent(int CatId, int SubCatId, int EquipmentId, int DepartmentId)
         {
-            throw new NotImplementedException();
+            return ItemsWithDeptStock(CatId, SubCatId, EquipmentId, DepartmentId, false);
         }
 
-        public DataSet GetIndentBudgetLimit(int DepartmentId, int Year)
-        {
-            throw new NotImplementedException();
-        }
-
-        public string InsertUpdateIndent(int IndentId, int CatId, int SubCatId, char IndentType, int DepartmentId, string IndentDate, DataTable Items)
-        {
-            throw new NotImplementedException();
-        }
-
+        /// <summary>The items, the department's stock of them and what its indents still wait for.</summary>
         public DataSet getDeptStocks(int CatId, int SubCatId, int EquipmentId, int DepartmentId)
         {
-            throw new NotImplementedException();
+            return ItemsWithDeptStock(CatId, SubCatId, EquipmentId, DepartmentId, true);
         }
 
+        /// <summary>The value the department indented in the year, and its budget for the year.</summary>
+        public DataSet GetIndentBudgetLimit(int DepartmentId, int Year)
+        {
+            object[] values = { "@DepartmentId", DepartmentId, "@Year", Year.ToString() };
+            DataSet ds = new DataSet();
+            using (StoresDb db = new StoresDb())
+            {
+                ds.Tables.Add(db.Table("SELECT COALESCE(SUM(d.Quantity * i.EstPrice), 0) AS Indented FROM IndentDetails d JOIN Indents n ON n.IndentId = d.IndentId"
+                    + " JOIN Items i ON i.ItemId = d.ItemId WHERE n.DepartmentId = @DepartmentId AND strftime('%Y', n.IndentDate) = @Year", values));
+                ds.Tables.Add(db.Table("SELECT Amount FROM Budgets WHERE DepartmentId = @DepartmentId AND BudgetYear = @Year", values));
+            }
+            return ds;
+        }
+
+        /// <summary>IndentId 0 places a new indent of the department with the given lines (ItemID, Quantity, Purpose).</summary>
+        public string InsertUpdateIndent(int IndentId, int CatId, int SubCatId, char IndentType, int DepartmentId, string IndentDate, DataTable Items)
+        {
+            return StoresDb.Save(db =>
+            {
+                long id = IndentId;
+                if (IndentId == 0)
+                {
+                    db.Exec("INSERT INTO Indents (IndentDate, DepartmentId, CatId, SubCatId, IndentType) VALUES (@Date, @DepartmentId, @CatId, @SubCatId, @Type)",
+                        "@Date", IndentDate, "@DepartmentId", DepartmentId, "@CatId", CatId, "@SubCatId", SubCatId, "@Type", IndentType.ToString());
+                    id = db.LastId();
+                }
+                else
+                    db.Exec("DELETE FROM IndentDetails WHERE IndentId = @Id", "@Id", id);
+                foreach (DataRow dr in Items.Rows)
+                    db.Exec("INSERT INTO IndentDetails (IndentId, ItemId, Quantity, Purpose) VALUES (@Id, @ItemId, @Quantity, @Purpose)",
+                        "@Id", id, "@ItemId", dr["ItemID"], "@Quantity", dr["Quantity"], "@Purpose", dr["Purpose"]);
+            });
+        }
+
+        /// <summary>Records what the department used today (ItemID, QtyConsumed, Remarks), which lowers its stock.</summary>
         public string InsertUpdateDeptConsumption(int ConsumptionId, int DepartmentId, DataTable Items)
         {
-            throw new NotImplementedException();
+            return StoresDb.Save(db =>
+            {
+                foreach (DataRow dr in Items.Rows)
+                    db.Exec("INSERT INTO DeptConsumptions (DepartmentId, ItemId, QtyConsumed, Remarks, ConsumedOn) VALUES (@DepartmentId, @ItemId, @Qty, @Remarks, date('now'))",
+                        "@DepartmentId", DepartmentId, "@ItemId", dr["ItemID"], "@Qty", dr["QtyConsumed"], "@Remarks", dr["Remarks"]);
+            });
         }
 
         public DataTable getIndentsAll()
         {
-            throw new NotImplementedException();
+            return StoresDb.Query("SELECT IndentId, strftime('%d/%m/%Y', IndentDate) AS IndentDate, DepartmentId FROM Indents ORDER BY IndentId DESC");
         }
 
+        /// <summary>An indent's lines with what was issued and what the store has of each item (availqty).</summary>
         public DataTable GetIndentDetails(int IndentId)
         {
-            throw new NotImplementedException();
+            return StoresDb.Query("SELECT d.ItemId, i.ItemName, u.UnitName, d.Quantity, d.QuantityIssued, d.Purpose, d.Remarks, i.QtyInStock AS availqty"
+                + " FROM IndentDetails d JOIN Items i ON i.ItemId = d.ItemId LEFT JOIN Units u ON u.UnitId = i.UnitId WHERE d.IndentId = @Id ORDER BY d.IndentDetailId",
+                "@Id", IndentId);
         }
 
+        /// <summary>
+        /// DeptType "C": the store's receipt GrnNo against purchase order POId, raising the store's stock
+        /// and the quantity received on the order. Otherwise the department's receipt of what indent POId
+        /// brought it, raising the department's stock. Items holds ItemID and RecQty.
+        /// </summary>
         public string InsertUpdateDeptReceipts(int ReceiptId, int POId, string BillNo, int GrnNo, string GrnDate, string DCNo, DataTable Items, char DeptType, int Total, int MisCharges)
+        {
+            return StoresDb.Save(db =>
+            {
+                if (DeptType == 'C')
+                {
+                    db.Exec("INSERT INTO Receipts (PurchaseOrderId, BillNo, GrnNo, GrnDate, DCNo, Total, MisCharges) VALUES (@POId, @BillNo, @GrnNo, @GrnDate, @DCNo, @Total, @MisCharges)",
+                        "@POId", POId, "@BillNo", BillNo, "@GrnNo", GrnNo, "@GrnDate", GrnDate, "@DCNo", DCNo, "@Total", Total, "@MisCharges", MisCharges);
+                    long receiptId = db.LastId();
+                    foreach (DataRow dr in Items.Rows)
+                    {
+                        object[] values = { "@ReceiptId", receiptId, "@POId", POId, "@ItemId", dr["ItemID"], "@Qty", dr["RecQty"] };
+                        db.Exec("INSERT INTO ReceiptItems (ReceiptId, ItemId, RecQty) VALUES (@ReceiptId, @ItemId, @Qty)", values);
+                        db.Exec("UPDATE PurchaseOrderItems SET RecQty = RecQty + @Qty WHERE PurchaseOrderId = @POId AND ItemId = @ItemId", values);
+                        db.Exec("UPDATE Items SET QtyInStock = QtyInStock + @Qty WHERE ItemId = @ItemId", values);
+                    }
+                }
+                else
+                {
+                    foreach (DataRow dr in Items.Rows)
+                        db.Exec("INSERT INTO DeptReceipts (IndentId, DepartmentId, ItemId, RecQty, ReceiptDate)"
+                            + " SELECT IndentId, DepartmentId, @ItemId, @Qty, COALESCE(@Date, date('now')) FROM Indents WHERE IndentId = @IndentId",
+                            "@IndentId", POId, "@ItemId", dr["ItemID"], "@Qty", dr["RecQty"], "@Date", string.IsNullOrEmpty(GrnDate) ? null : GrnDate);
+                }
+            });
+        }
+        #endregion
+
+        #region Later issues
+        public string InsertOtherItemsIssues(string IssueDate, DataTable Items, int DepartmentId)
         {
             throw new NotImplementedException();
         }

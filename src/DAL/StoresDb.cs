@@ -48,7 +48,17 @@ namespace NsCAPDAL
             DataTable table = new DataTable();
             using (SqliteCommand command = Command(sql, nameValues))
             using (SqliteDataReader reader = command.ExecuteReader())
-                table.Load(reader);
+            {
+                // Rows are copied as they are: the tables are results, not copies of the schema's keys.
+                for (int i = 0; i < reader.FieldCount; i++)
+                    table.Columns.Add(reader.GetName(i), reader.GetFieldType(i));
+                object[] values = new object[reader.FieldCount];
+                while (reader.Read())
+                {
+                    reader.GetValues(values);
+                    table.Rows.Add(values);
+                }
+            }
             return table;
         }
 

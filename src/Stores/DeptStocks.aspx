@@ -8,6 +8,8 @@ var _ddlSubMenu;
 
 function _onBodyLoad(){
 getCategories();
+if('<%= Session["EquipType"] %>' == "3")
+    Stores_DeptStocks.LoadEquipments(_onGetOfEquipments);
 } 
 function getCategories(){
     $('#divDeptStocks').html('');
