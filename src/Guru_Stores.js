@@ -59,3 +59,17 @@ function RowCheckBoxClick(tableId, rowno, chk) {
     chk = chk || rowno;
     $(chk).closest('tr').find('input[type=text][id^=txt]').prop('disabled', !chk.checked);
 }
+
+// The ticked lines of an indent's issue list (tblItems): item ids, quantities and remarks, each followed by '|'.
+function GetIssueLines() {
+    var lines = { ids: '', qtys: '', remarks: '' };
+    $('#tblItems input[id^=txtqty_]').each(function () {
+        if (!$(this).closest('tr').find('#chkSelect').prop('checked'))
+            return;
+        var id = this.id.substring(7);
+        lines.ids += id + '|';
+        lines.qtys += this.value + '|';
+        lines.remarks += $('#txtremarks_' + id).val().replace(/\|/g, ' ') + '|';
+    });
+    return lines;
+}

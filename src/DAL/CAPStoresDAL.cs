@@ -392,28 +392,56 @@ namespace NsCAPDAL
         }
         #endregion
 
-        #region Later issues
-        public string InsertOtherItemsIssues(string IssueDate, DataTable Items, int DepartmentId)
-        {
-            throw new NotImplementedException();
-        }
+        #region The store's issues against indents
+        // Indents (of a department, 0 for all) with a line that still waits for its items.
+        const string PendingIndents = "FROM Indents n JOIN IndentDetails d ON d.IndentId = n.IndentId JOIN Items i ON i.ItemId = d.ItemId"
+            + " JOIN Departments p ON p.DepartmentId = n.DepartmentId WHERE d.Quantity > d.QuantityIssued AND (@DepartmentId = 0 OR n.DepartmentId = @DepartmentId)";
 
+        /// <summary>The department's indents with items still to issue, of a category and sub category (0 for all).</summary>
         public DataTable GetIndentsForIssue(int DepartmentId, int CatId, int SubCatId)
         {
-            throw new NotImplementedException();
-        }
-
-        public string IssuesToDepartment(int IndentId, string ItemIds, string Quantities, string Remarks)
-        {
-            throw new NotImplementedException();
+            return StoresDb.Query("SELECT DISTINCT n.IndentId " + PendingIndents + " AND (@CatId = 0 OR i.CatId = @CatId) AND (@SubCatId = 0 OR i.SubCatId = @SubCatId) ORDER BY n.IndentId",
+                "@DepartmentId", DepartmentId, "@CatId", CatId, "@SubCatId", SubCatId);
         }
 
         public DataTable GetIndentDetailsByDept(int DepartmentId)
         {
-            throw new NotImplementedException();
+            return StoresDb.Query("SELECT DISTINCT n.IndentId, strftime('%d/%m/%Y', n.IndentDate) AS IndentDate, p.DepartmentName " + PendingIndents + " ORDER BY n.IndentId",
+                "@DepartmentId", DepartmentId);
         }
 
+        /// <summary>The indent lines that still wait for items, with what the store has of each (QtyCent).</summary>
         public DataTable getPendingIndents()
+        {
+            return StoresDb.Query("SELECT n.IndentId, strftime('%d/%m/%Y', n.IndentDate) AS IndentDate, p.DepartmentName, i.ItemName, u.UnitName, d.Quantity, d.QuantityIssued,"
+                + " d.Quantity - d.QuantityIssued AS PendingQty, i.QtyInStock AS QtyCent " + PendingIndents.Replace("JOIN Departments", "LEFT JOIN Units u ON u.UnitId = i.UnitId JOIN Departments")
+                + " ORDER BY n.IndentId, d.IndentDetailId", "@DepartmentId", 0);
+        }
+
+        /// <summary>
+        /// Issues the indent's items: ItemIds, Quantities and Remarks are joined with '|'. Each issue is
+        /// recorded, raises the line's QuantityIssued and lowers the store's stock of the item.
+        /// </summary>
+        public string IssuesToDepartment(int IndentId, string ItemIds, string Quantities, string Remarks)
+        {
+            string[] ids = ItemIds.Split('|'), quantities = Quantities.Split('|'), remarks = Remarks.Split('|');
+            return StoresDb.Save(db =>
+            {
+                for (int i = 0; i < ids.Length; i++)
+                {
+                    if (ids[i] == "")
+                        continue;
+                    object[] values = { "@IndentId", IndentId, "@ItemId", int.Parse(ids[i]), "@Qty", double.Parse(quantities[i]), "@Remarks", remarks[i] };
+                    db.Exec("INSERT INTO Issues (IndentId, ItemId, IssuedDate, QuantityIssued, Remarks) VALUES (@IndentId, @ItemId, date('now'), @Qty, @Remarks)", values);
+                    db.Exec("UPDATE IndentDetails SET QuantityIssued = QuantityIssued + @Qty, Remarks = @Remarks WHERE IndentId = @IndentId AND ItemId = @ItemId", values);
+                    db.Exec("UPDATE Items SET QtyInStock = QtyInStock - @Qty WHERE ItemId = @ItemId", values);
+                }
+            });
+        }
+        #endregion
+
+        #region Later issues
+        public string InsertOtherItemsIssues(string IssueDate, DataTable Items, int DepartmentId)
         {
             throw new NotImplementedException();
         }

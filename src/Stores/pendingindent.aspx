@@ -1,6 +1,16 @@
 <%@ Page Language="C#" MasterPageFile="~/Stores/StoresMaster.master" AutoEventWireup="true" CodeBehind="pendingindent.aspx.cs" Inherits="Stores_pendingindent" Title="Untitled Page" %>
-<%@ Register Assembly="System.Web.Entity, Version=3.5.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089" Namespace="System.Data.Objects.DataClasses" TagPrefix="cc1" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="StoresPlaceHolder" Runat="Server">
+    <script language="javascript" type="text/javascript">
+    $(document).ready(function () {
+        Stores_pendingindent.getPendingIndents(function (response) {
+            $('#divResults').html(response.error ? response.error.Message : response.value);
+        });
+    });
+    function DeptItemInBack()
+    {
+        history.back();
+    }
+    </script>
     <div id="IndentBody">
      <table width="50%" cellspacing="0" cellpadding="2" class="popupTable">
        
@@ -23,6 +33,7 @@
     </div>
     <div id="DivDeptDetails" style="padding-left: 193px;"></div>
     <div id="DivDepttItemsDetails" ></div>
+    <div id="divResults"></div>
     <table>
       <tr>
           <td>
