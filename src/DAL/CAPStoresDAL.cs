@@ -440,43 +440,92 @@ namespace NsCAPDAL
         }
         #endregion
 
-        #region Later issues
-        public string InsertOtherItemsIssues(string IssueDate, DataTable Items, int DepartmentId)
-        {
-            throw new NotImplementedException();
-        }
-
+        #region Purchase orders
+        /// <summary>The items a supplier serves (those of its category, sub category or item) with their price as unitprice.</summary>
         public DataTable GetItemsBySupplier(int SupplierId)
         {
-            throw new NotImplementedException();
+            return StoresDb.Query("SELECT i.ItemId, i.ItemName, u.UnitName, i.EstPrice AS unitprice FROM Suppliers s JOIN Items i ON i.CatId = s.CatId"
+                + " AND (COALESCE(s.SubCatId, 0) = 0 OR i.SubCatId = s.SubCatId) AND (COALESCE(s.ItemId, 0) = 0 OR i.ItemId = s.ItemId)"
+                + " LEFT JOIN Units u ON u.UnitId = i.UnitId WHERE s.SupplierId = @SupplierId ORDER BY i.ItemName", "@SupplierId", SupplierId);
         }
 
+        /// <summary>
+        /// POId 0 places a new order of the department with the given lines (Item, Quantity, UnitRate),
+        /// otherwise changes the order and replaces its lines. A number in use gives a UNIQUE KEY message.
+        /// </summary>
         public string InsertUpdatePurchaseOrder(int POId, int DepartmentId, string PONo, int IndentId, int QuotationId, int SupplierId, string PODate, DataTable Items, double TotalAmount, double DiscountAmount, double VATPercent)
         {
-            throw new NotImplementedException();
+            string result = StoresDb.Save(db =>
+            {
+                object[] values = { "@Id", POId, "@No", PONo, "@DepartmentId", DepartmentId, "@SupplierId", SupplierId, "@Date", PODate,
+                    "@Total", TotalAmount, "@Discount", DiscountAmount, "@Vat", VATPercent };
+                long id = POId;
+                if (POId == 0)
+                {
+                    db.Exec("INSERT INTO PurchaseOrders (PurchaseOrderNo, DepartmentId, SupplierId, PODate, TotalAmount, DiscountAmount, VATPercent)"
+                        + " VALUES (@No, @DepartmentId, @SupplierId, @Date, @Total, @Discount, @Vat)", values);
+                    id = db.LastId();
+                }
+                else
+                {
+                    db.Exec("UPDATE PurchaseOrders SET PurchaseOrderNo = @No, SupplierId = @SupplierId, PODate = @Date, TotalAmount = @Total,"
+                        + " DiscountAmount = @Discount, VATPercent = @Vat WHERE PurchaseOrderId = @Id", values);
+                    db.Exec("DELETE FROM PurchaseOrderItems WHERE PurchaseOrderId = @Id", values);
+                }
+                foreach (DataRow dr in Items.Rows)
+                    db.Exec("INSERT INTO PurchaseOrderItems (PurchaseOrderId, ItemId, Quantity, UnitRate) VALUES (@Id, @ItemId, @Quantity, @Rate)",
+                        "@Id", id, "@ItemId", dr["Item"], "@Quantity", dr["Quantity"], "@Rate", dr["UnitRate"]);
+            });
+            return result.Contains("UNIQUE constraint failed") ? "Violation of UNIQUE KEY constraint on the purchase order number: " + result : result;
         }
 
+        /// <summary>The department's orders, then their lines.</summary>
         public DataSet getPoList(int DepartmentId)
         {
-            throw new NotImplementedException();
+            DataSet ds = new DataSet();
+            using (StoresDb db = new StoresDb())
+            {
+                ds.Tables.Add(db.Table("SELECT PurchaseOrderId, PurchaseOrderNo, SupplierId, strftime('%d/%m/%Y', PODate) AS PODate, TotalAmount, DiscountAmount, VATPercent"
+                    + " FROM PurchaseOrders WHERE DepartmentId = @DepartmentId ORDER BY PODate DESC, PurchaseOrderId DESC", "@DepartmentId", DepartmentId));
+                ds.Tables.Add(db.Table("SELECT l.PurchaseOrderId, l.ItemId, l.Quantity, l.UnitRate, l.RecQty FROM PurchaseOrderItems l"
+                    + " JOIN PurchaseOrders o ON o.PurchaseOrderId = l.PurchaseOrderId WHERE o.DepartmentId = @DepartmentId", "@DepartmentId", DepartmentId));
+            }
+            return ds;
         }
 
+        /// <summary>An order's lines: quantity ordered, received (RecQty) and the rate.</summary>
         public DataTable GetPurchaseOrderDetails(int POId)
         {
-            throw new NotImplementedException();
+            return StoresDb.Query("SELECT l.ItemId AS ItemID, i.ItemName, u.UnitName, l.Quantity, l.RecQty, l.UnitRate FROM PurchaseOrderItems l JOIN Items i ON i.ItemId = l.ItemId"
+                + " LEFT JOIN Units u ON u.UnitId = i.UnitId WHERE l.PurchaseOrderId = @Id ORDER BY i.ItemName", "@Id", POId);
         }
 
         public string DeletePurchaseOrder(int POId)
         {
-            throw new NotImplementedException();
+            return StoresDb.Save(db =>
+            {
+                db.Exec("DELETE FROM PurchaseOrderItems WHERE PurchaseOrderId = @Id", "@Id", POId);
+                db.Exec("DELETE FROM PurchaseOrders WHERE PurchaseOrderId = @Id", "@Id", POId);
+            });
         }
 
+        /// <summary>The next GRN number.</summary>
         public DataTable GetMaxGRNNo()
         {
-            throw new NotImplementedException();
+            return StoresDb.Query("SELECT COALESCE(MAX(GrnNo), 0) + 1 AS GrnNo FROM Receipts");
         }
 
+        /// <summary>The department's orders with a line still to receive.</summary>
         public DataTable GetPurchaseOrderList(int DepartmentId)
+        {
+            return StoresDb.Query("SELECT o.PurchaseOrderId AS PurchaseOrderID, o.PurchaseOrderNo FROM PurchaseOrders o WHERE o.DepartmentId = @DepartmentId"
+                + " AND EXISTS (SELECT 1 FROM PurchaseOrderItems l WHERE l.PurchaseOrderId = o.PurchaseOrderId AND l.Quantity > l.RecQty) ORDER BY o.PurchaseOrderNo",
+                "@DepartmentId", DepartmentId);
+        }
+        #endregion
+
+        #region Later issues
+        public string InsertOtherItemsIssues(string IssueDate, DataTable Items, int DepartmentId)
         {
             throw new NotImplementedException();
         }
