@@ -524,43 +524,84 @@ namespace NsCAPDAL
         }
         #endregion
 
-        #region Later issues
-        public string InsertOtherItemsIssues(string IssueDate, DataTable Items, int DepartmentId)
-        {
-            throw new NotImplementedException();
-        }
+        #region The store's stock
+        // The store's stock of an item, Items.QtyInStock, is its opening stock, plus what receipts brought,
+        // less what was issued, and is set to the counted quantity by an adjustment.
 
+        /// <summary>The sub category's items with the opening stock entered as on the date (dd/MM/yyyy).</summary>
         public DataTable GetOpeningStockItems(int SubCatId, string StockAsOn)
         {
-            throw new NotImplementedException();
+            return StoresDb.Query("SELECT i.ItemId, i.ItemName, u.UnitName, COALESCE(o.OpStock, 0) AS OpStock FROM Items i LEFT JOIN Units u ON u.UnitId = i.UnitId"
+                + " LEFT JOIN OpeningStocks o ON o.ItemId = i.ItemId AND o.StockAsOn = @AsOn WHERE i.SubCatId = @SubCatId ORDER BY i.ItemName",
+                "@SubCatId", SubCatId, "@AsOn", General.DateConversion(StockAsOn));
         }
 
+        /// <summary>Sets the items' opening stock (itemid, stockason, opstock, insertedby, insertedon); the stock moves by the change.</summary>
         public string SaveOpeningStock(DataTable Stocks)
         {
-            throw new NotImplementedException();
+            return StoresDb.Save(db =>
+            {
+                foreach (DataRow dr in Stocks.Rows)
+                {
+                    object[] values = { "@ItemId", dr["itemid"], "@AsOn", ((DateTime)dr["stockason"]).ToString("yyyy-MM-dd"), "@Qty", dr["opstock"],
+                        "@By", dr["insertedby"], "@On", ((DateTime)dr["insertedon"]).ToString("yyyy-MM-dd HH:mm:ss") };
+                    db.Exec("UPDATE Items SET QtyInStock = QtyInStock + @Qty - COALESCE((SELECT SUM(OpStock) FROM OpeningStocks WHERE ItemId = @ItemId), 0) WHERE ItemId = @ItemId", values);
+                    db.Exec("DELETE FROM OpeningStocks WHERE ItemId = @ItemId", values);
+                    db.Exec("INSERT INTO OpeningStocks (ItemId, StockAsOn, OpStock, InsertedBy, InsertedOn) VALUES (@ItemId, @AsOn, @Qty, @By, @On)", values);
+                }
+            });
         }
 
         public DataTable getItemWiseStock(int ItemId)
         {
-            throw new NotImplementedException();
+            return StoresDb.Query("SELECT i.ItemId, s.SubCatName, i.ItemName, u.UnitName, i.QtyInStock FROM Items i LEFT JOIN SubCategories s ON s.SubCatId = i.SubCatId"
+                + " LEFT JOIN Units u ON u.UnitId = i.UnitId WHERE i.ItemId = @ItemId", "@ItemId", ItemId);
         }
 
+        /// <summary>Sets the item's stock to the counted quantity, recording what that wrote off.</summary>
         public string UpdateStockWithActualStock(int ItemId, double ActualQty, string UserId)
         {
-            throw new NotImplementedException();
+            return StoresDb.Save(db =>
+            {
+                object[] values = { "@ItemId", ItemId, "@Qty", ActualQty, "@UserId", UserId };
+                db.Exec("INSERT INTO StockAdjustments (ItemId, WrittenOffQty, AdjustedOn, UserId) SELECT ItemId, QtyInStock - @Qty, date('now'), @UserId FROM Items WHERE ItemId = @ItemId", values);
+                db.Exec("UPDATE Items SET QtyInStock = @Qty WHERE ItemId = @ItemId", values);
+            });
         }
 
+        /// <summary>The items (0 for any category, sub category or item), what indents wait for, what orders wait for, and the stock.</summary>
         public DataSet GetItemsStocks(int CatId, int SubCatId, int ItemId)
         {
-            throw new NotImplementedException();
+            string items = "SELECT ItemId FROM Items WHERE (@CatId = 0 OR CatId = @CatId) AND (@SubCatId = 0 OR SubCatId = @SubCatId) AND (@ItemId = 0 OR ItemId = @ItemId)";
+            object[] values = { "@CatId", CatId, "@SubCatId", SubCatId, "@ItemId", ItemId };
+            DataSet ds = new DataSet();
+            using (StoresDb db = new StoresDb())
+            {
+                ds.Tables.Add(db.Table("SELECT ItemId, ItemName FROM Items WHERE ItemId IN (" + items + ") ORDER BY ItemName", values));
+                ds.Tables.Add(db.Table("SELECT ItemId, SUM(Quantity - QuantityIssued) AS QtyPending FROM IndentDetails WHERE Quantity > QuantityIssued AND ItemId IN (" + items + ") GROUP BY ItemId", values));
+                ds.Tables.Add(db.Table("SELECT ItemId, SUM(Quantity - RecQty) AS QtyOrdered FROM PurchaseOrderItems WHERE Quantity > RecQty AND ItemId IN (" + items + ") GROUP BY ItemId", values));
+                ds.Tables.Add(db.Table("SELECT ItemId, QtyInStock FROM Items WHERE ItemId IN (" + items + ")", values));
+            }
+            return ds;
         }
 
+        /// <summary>The stock (QtyDir) of a category's items, of one sub category unless 0.</summary>
         public DataTable getStockRegister(int CatId, int SubCatId)
         {
-            throw new NotImplementedException();
+            return StoresDb.Query("SELECT i.ItemId, i.ItemName, i.QtyInStock AS QtyDir, u.UnitName FROM Items i LEFT JOIN Units u ON u.UnitId = i.UnitId"
+                + " WHERE i.CatId = @CatId AND (@SubCatId = 0 OR i.SubCatId = @SubCatId) ORDER BY i.ItemName", "@CatId", CatId, "@SubCatId", SubCatId);
         }
 
         public DataTable getStockAdjustmentsDetails()
+        {
+            return StoresDb.Query("SELECT c.CatName, s.SubCatName, i.ItemName, a.WrittenOffQty, strftime('%d/%m/%Y', a.AdjustedOn) AS Mod, a.UserId, COALESCE(us.Designation, '') AS Designation"
+                + " FROM StockAdjustments a JOIN Items i ON i.ItemId = a.ItemId LEFT JOIN Categories c ON c.CatId = i.CatId LEFT JOIN SubCategories s ON s.SubCatId = i.SubCatId"
+                + " LEFT JOIN Users us ON us.UserId = a.UserId ORDER BY a.AdjustmentId DESC");
+        }
+        #endregion
+
+        #region Later issues
+        public string InsertOtherItemsIssues(string IssueDate, DataTable Items, int DepartmentId)
         {
             throw new NotImplementedException();
         }

@@ -1,5 +1,32 @@
 <%@ Page Title="Untitled Page" Language="C#" MasterPageFile="~/Stores/StoresMaster.master" AutoEventWireup="true" CodeBehind="Stocks.aspx.cs" Inherits="Stores_Stocks" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="StoresPlaceHolder" Runat="Server">
+<script language="javascript" type="text/javascript">
+function GetQueryString()
+{
+    Stores_Stocks.getCategories(function (response) {
+        $('#divCat').html(response.value);
+        getSubCategories();
+    });
+}
+function getSubCategories()
+{
+    Stores_Stocks.getSubCategories($('#ddlCategories').val(), function (response) {
+        $('#divSubCat').html(response.value);
+        getItems();
+    });
+}
+function getItems()
+{
+    Stores_Stocks.getItems($('#ddlCategories').val(), $('#ddlSubCategories').val() || 0, function (response) { $('#divItems').html(response.value); });
+}
+function btnShowClick()
+{
+    Stores_Stocks.GetItemStocks($('#ddlCategories').val(), $('#ddlSubCategories').val() || 0, $('#ddlItems').val() || 0, function (response) {
+        $('#divItemsStock').html(response.error ? response.error.Message : response.value);
+    });
+    return false;
+}
+</script>
 
   <!--Current Stocks Details --> 
     <div id="Div1" class="section">
