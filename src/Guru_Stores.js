@@ -45,12 +45,11 @@ function selectContent(ctl) {
 
 // The header check box of a list ticks or clears every row that can be ticked, as a click on each would.
 function OnClickHeaderCheckBox(tableId, headerRows, header) {
+    var checked = header.checked;
     $('#' + tableId + ' tr').each(function () {
         var chk = $(this).find('input[type=checkbox]').get(0);
-        if (chk && chk != header && !chk.disabled && chk.checked != header.checked) {
-            chk.checked = header.checked;
-            if (chk.onclick) chk.onclick();
-        }
+        if (chk && chk != header && !chk.disabled && chk.checked != checked)
+            chk.click();
     });
 }
 
@@ -72,4 +71,50 @@ function GetIssueLines() {
         lines.remarks += $('#txtremarks_' + id).val().replace(/\|/g, ' ') + '|';
     });
     return lines;
+}
+
+// Issue grids (a check box, then quantity and remarks boxes, in each row): a ticked row's boxes can be
+// filled, and the header box shows whether every row is ticked.
+function OnClickRowCheckBox(gridId, column) {
+    var rows = $('#' + gridId + ' tr').slice(1);
+    rows.each(function () {
+        var chk = $(this).find('input[type=checkbox]');
+        $(this).find('input[type=text]').prop('disabled', !chk.prop('checked'));
+    });
+    $('#' + gridId + ' tr:first input[type=checkbox]').prop('checked', rows.length > 0 && rows.find('input[type=checkbox]:not(:checked)').length == 0);
+}
+
+// The control last clicked.
+var LastControl = null;
+function ControlMemory(ctl) {
+    LastControl = ctl;
+}
+
+// disable 0 enables the control, 1 disables it.
+function EnableDisableControl(id, disable) {
+    document.getElementById(id).disabled = disable == 1;
+}
+
+// An issue grid's quantity may not be above the quantity available in its row's third cell.
+function CheckQuantity(rowIndex, ctl) {
+    var available = parseFloat($(ctl).closest('tr').children().eq(2).text());
+    if (parseFloat(ctl.value) > available) {
+        alert('The quantity cannot be more than the available quantity ' + available);
+        ctl.value = '';
+        ctl.focus();
+    }
+}
+
+// Before an issue grid posts back: a date, and a quantity in every ticked row.
+function GridSaveClick(gridId, dateId) {
+    var ticked = $('#' + gridId + ' tr').slice(1).filter(function () { return $(this).find('input[type=checkbox]').prop('checked'); });
+    if (document.getElementById(dateId).value == '' || ticked.length == 0) {
+        alert('Please select the date and the items to issue');
+        return false;
+    }
+    if (ticked.filter(function () { return !(parseFloat($(this).find('input[type=text]').eq(0).val()) > 0); }).length > 0) {
+        alert('Please enter the quantity of each selected item');
+        return false;
+    }
+    return true;
 }

@@ -20,6 +20,9 @@ public class DeptMiscIssue : System.Web.UI.Page, System.Web.SessionState.IRequir
     
     protected void Page_Load(object sender, EventArgs e)
     {
+        // Cleared on every request, before the load, so an old message does not persist and a
+        // load error still shows.
+        lblError.Text = "";
 
         // Data is bound only on first load; postbacks rely on view state for the grid rows.
         if (!IsPostBack)
@@ -36,9 +39,6 @@ public class DeptMiscIssue : System.Web.UI.Page, System.Web.SessionState.IRequir
             }
             btnSave.Attributes.Add("onclick", "return OTSaveClick()");
         }
-        // Runs after any load error is written, so a first-load error message is cleared before it
-        // displays.
-        lblError.Text = "";
     }
 
     protected void gvItems_RowDataBound(object sender, GridViewRowEventArgs e)

@@ -50,7 +50,7 @@ public partial class DeptStationeryIssue : System.Web.UI.Page, System.Web.Sessio
         else if (e.Row.RowType == DataControlRowType.DataRow)
         {
             CheckBox chkSelect = (CheckBox)e.Row.FindControl("chkSelect");
-            chkSelect.Attributes.Add("onclick", "SIRowCheckBoxClick(" + e.Row.RowIndex.ToString() + ",this)");
+            chkSelect.Attributes.Add("onclick", "SIRowCheckBoxClick(" + e.Row.RowIndex.ToString() + ",event)");
 
             TextBox txtQty = (TextBox)e.Row.FindControl("txtQty");
             TextBox txtRemarks = (TextBox)e.Row.FindControl("txtRemarks");

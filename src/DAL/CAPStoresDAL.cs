@@ -600,22 +600,43 @@ namespace NsCAPDAL
         }
         #endregion
 
-        #region Later issues
-        public string InsertOtherItemsIssues(string IssueDate, DataTable Items, int DepartmentId)
-        {
-            throw new NotImplementedException();
-        }
-
+        #region Stationery and other items issued to departments
+        /// <summary>The stationery that can be issued, with its balance.</summary>
         public DataTable GetStationeryItems()
         {
-            throw new NotImplementedException();
+            return StoresDb.Query("SELECT StationeryId, StationeryType, BalanceQuantity FROM StationeryTypes WHERE CanBeIssued = 1 ORDER BY StationeryType");
         }
 
+        /// <summary>Issues stationery (StationeryID, QuantityIssued, Purpose) to the department, lowering its balance.</summary>
         public string InsertStationeryIssues(string IssueDate, DataTable Items, int DepartmentId)
         {
-            throw new NotImplementedException();
+            return StoresDb.Save(db =>
+            {
+                foreach (DataRow dr in Items.Rows)
+                {
+                    object[] values = { "@Id", dr["StationeryID"], "@DepartmentId", DepartmentId, "@Date", IssueDate, "@Qty", dr["QuantityIssued"], "@Purpose", dr["Purpose"] };
+                    db.Exec("INSERT INTO StationeryIssues (StationeryId, DepartmentId, IssueDate, QuantityIssued, Purpose) VALUES (@Id, @DepartmentId, @Date, @Qty, @Purpose)", values);
+                    db.Exec("UPDATE StationeryTypes SET BalanceQuantity = BalanceQuantity - @Qty WHERE StationeryId = @Id", values);
+                }
+            });
         }
 
+        /// <summary>Issues other items (ItemID, IssueQty, Purpose) to the department, lowering their balance.</summary>
+        public string InsertOtherItemsIssues(string IssueDate, DataTable Items, int DepartmentId)
+        {
+            return StoresDb.Save(db =>
+            {
+                foreach (DataRow dr in Items.Rows)
+                {
+                    object[] values = { "@Id", dr["ItemID"], "@DepartmentId", DepartmentId, "@Date", IssueDate, "@Qty", dr["IssueQty"], "@Purpose", dr["Purpose"] };
+                    db.Exec("INSERT INTO OtherItemIssues (ItemId, DepartmentId, IssueDate, IssueQty, Purpose) VALUES (@Id, @DepartmentId, @Date, @Qty, @Purpose)", values);
+                    db.Exec("UPDATE OtherItems SET BalanceQty = BalanceQty - @Qty WHERE ItemId = @Id", values);
+                }
+            });
+        }
+        #endregion
+
+        #region Later issues
         public DataTable GetIssuesByDeptAndItem(int DepartmentId, int CatId, int SubCatId, int ItemId, string FromDate, string ToDate)
         {
             throw new NotImplementedException();

@@ -5,6 +5,10 @@ function OTRowCheckBoxClick(rowno,e)
 {
     OnClickRowCheckBox('<%=gvItems.ClientID %>',0);
 }
+function OTSaveClick()
+{
+    return GridSaveClick('<%=gvItems.ClientID %>', '<%=dtpOT.ClientID %>');
+}
 </script>
 <table cellpadding="4" cellspacing="0" width="100%">
         <tr><td colspan="2">

@@ -24,14 +24,14 @@ function SIRowCheckBoxClick(rowno,e)
         }
         if(e.checked ==true)
         {
-            ctl[(rowno*4)-2].disabled=false;
-            ctl[(rowno*4)-1].disabled=false;
+            ctl[(rowno*3)+2].disabled=false;
+            ctl[(rowno*3)+3].disabled=false;
             EnableDisableControl('<%= btnSave.ClientID %>',0);
         }
         else
         {
-            ctl[(rowno*4)-2].disabled=true;
-            ctl[(rowno*4)-1].disabled=true;
+            ctl[(rowno*3)+2].disabled=true;
+            ctl[(rowno*3)+3].disabled=true;
             if(!blnChecked)
             EnableDisableControl('<%= btnSave.ClientID %>',1);
         }
@@ -43,6 +43,10 @@ function SIRowCheckBoxClick(rowno,e)
         e.checked=true;
         }
    
+}
+function SISaveClick()
+{
+    return GridSaveClick('<%= gvItems.ClientID %>', '<%= dtpSI.ClientID %>');
 }
    
     </script>

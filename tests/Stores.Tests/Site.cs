@@ -130,12 +130,12 @@ public sealed class Browser
 
     static string FieldName(string page, string id)
     {
-        return Regex.Match(page, "name=\"([^\"]*\\$" + id + ")\"").Groups[1].Value;
+        return Regex.Match(page, "name=\"([^\"]*\\$" + Regex.Escape(id) + ")\"").Groups[1].Value;
     }
 
     static string ButtonText(string page, string id)
     {
-        return Regex.Match(page, "name=\"[^\"]*\\$" + id + "\" value=\"([^\"]*)\"").Groups[1].Value;
+        return Regex.Match(page, "name=\"[^\"]*\\$" + Regex.Escape(id) + "\" value=\"([^\"]*)\"").Groups[1].Value;
     }
 
     /// <summary>Calls a registered type's page method; fails on a server error and returns the value.</summary>
