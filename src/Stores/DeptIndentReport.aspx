@@ -1,5 +1,5 @@
 <%@ Page Title="Untitled Page" Language="C#" MasterPageFile="~/Stores/StoresMaster.master"
-    AutoEventWireup="true" CodeBehind="DeptIndentReport.aspx.cs" Inherits="Stores_DeptIndentReport" %>
+    AutoEventWireup="true" CodeBehind="DeptIndentReport.aspx.cs" Inherits="Stores_IndentsReports" %>
 
 <asp:Content ID="Content1" ContentPlaceHolderID="StoresPlaceHolder" runat="Server">
 
@@ -45,8 +45,12 @@
             var _typeMatch=/[?&]Type=([^&]*)/i.exec(window.location.search);
             _type=_typeMatch?decodeURIComponent(_typeMatch[1]):"";
             var objkit=new AjaxObject("DeptIndentReport.aspx",OnWSResponse);
-            objkit.CallServerMethodAsync("GetResults",{Page:this,_From:_from,_To:_to,_Type:_type,txtDept:txtdept});
+            objkit.CallServerMethodAsync("getIndentDetails",{Page:this,DeptId:txtdept||0,CatId:0,SubCatId:0,ItemId:0,FromDate:_from,ToDate:_to,_Type:_type,DeptName:''});
         }
+    }
+    function BackToPage()
+    {
+        history.back();
     }
     function OnWSResponse(response)
     {
@@ -89,7 +93,7 @@
                             <td height="30" align="center" colspan="2">
                                 <input type="button" class="backbuttonStyle" value="Back" style="width: 90px" onclick="BackToPage()" />
                                 <input type="button" value="Get Indents" class="PurchaseSaveButton" id="btnGetIndents"
-                                    style="width: 120px; height: 26px; display: none" onclick="getDepartmentIndents();return false;" />
+                                    style="width: 120px; height: 26px" onclick="getDepartmentIndents();return false;" />
                             </td>
                         </tr>
                     </table>

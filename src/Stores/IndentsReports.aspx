@@ -1,5 +1,5 @@
 <%@ Page Language="C#" MasterPageFile="~/Stores/StoresMaster.master" AutoEventWireup="true"
-    Inherits="Stores_IndentsReports" culture="auto" uiculture="auto" Title="Untitled Page" Codebehind="IndentsReports.aspx.cs" %>
+    Inherits="Stores_DeptIndentReport" culture="auto" uiculture="auto" Title="Untitled Page" Codebehind="IndentsReports.aspx.cs" %>
 
 <asp:Content ContentPlaceHolderID="StoresPlaceHolder" runat="Server">
 <script src="../Guru_Stores.js?q=6" language="javascript" type="text/javascript"></script>
@@ -147,6 +147,18 @@ function validate()
 {
         return true;
 }
+function _getReport()
+{
+    var item = $('#ddlItems').val() > 0 ? $('#ddlItems :selected').text() : 'All Items';
+    Stores_DeptIndentReport.GetResults($('#ddlCategories').val() || 0, $('#ddlSubCategories').val() || 0, $('#ddlItems').val() || 0,
+        $('#txtFrom').val(), $('#txtTo').val(), item, function (response) {
+            $('#divReport').html(response.error ? response.error.Message : response.value);
+        });
+}
+function createDownloadWindow()
+{
+    ExportReport();
+}
 function standardrowpre(e)
 {  
     var el=event.srcElement;
@@ -193,6 +205,10 @@ function standardrowpre(e)
                     <td id="tdItems">
                     </td>
                 </tr>
+                <tr class="rowstyle" id="trNonStock"><td>Non Stock</td><td></td></tr>
+                <tr class="rowstyle" id="trEquipment"><td>Equipment</td><td id="tdEquipment"></td></tr>
+                <tr class="rowstyle" id="trConsumable"><td>Consumable</td><td id="tdConsumables"></td></tr>
+                <tr class="rowstyle" id="trChemical"><td>Chemical</td><td></td></tr>
              </table>
         </td>
     </tr>
