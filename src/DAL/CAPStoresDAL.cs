@@ -653,30 +653,76 @@ namespace NsCAPDAL
         }
         #endregion
 
-        #region Later issues
+        #region Receipt and purchase reports
         public DataTable GetPos()
         {
-            throw new NotImplementedException();
+            return StoresDb.Query("SELECT PurchaseOrderId, PurchaseOrderNo FROM PurchaseOrders ORDER BY PurchaseOrderNo");
         }
 
         public DataTable GetGrnNo(int POId)
         {
-            throw new NotImplementedException();
+            return StoresDb.Query("SELECT GrnNo FROM Receipts WHERE PurchaseOrderId = @Id ORDER BY GrnNo", "@Id", POId);
         }
 
+        // What each receipt line of the department's orders was worth, with its order and receipt.
+        const string ReceiptLines = "FROM ReceiptItems ri JOIN Receipts r ON r.ReceiptId = ri.ReceiptId JOIN PurchaseOrders o ON o.PurchaseOrderId = r.PurchaseOrderId"
+            + " JOIN PurchaseOrderItems l ON l.PurchaseOrderId = o.PurchaseOrderId AND l.ItemId = ri.ItemId WHERE o.DepartmentId = @DepartmentId";
+
+        DataTable DepartmentName(StoresDb db, int DepartmentId)
+        {
+            return db.Table("SELECT DepartmentName FROM Departments WHERE DepartmentId = @DepartmentId", "@DepartmentId", DepartmentId);
+        }
+
+        /// <summary>
+        /// The department's receipts per order, of a supplier, item and order (0 for any), received between
+        /// the ISO dates (empty for no bound); then the receipts, and the department's name.
+        /// </summary>
         public DataSet GetReceitsBySupplierItemAndPo(int SupplierId, int ItemId, int DepartmentId, int POId, string FromDate, string ToDate, string Type)
         {
-            throw new NotImplementedException();
+            object[] values = { "@SupplierId", SupplierId, "@ItemId", ItemId, "@DepartmentId", DepartmentId, "@POId", POId, "@From", FromDate, "@To", ToDate };
+            string filter = ReceiptLines + " AND (@SupplierId = 0 OR o.SupplierId = @SupplierId) AND (@ItemId = 0 OR ri.ItemId = @ItemId) AND (@POId = 0 OR o.PurchaseOrderId = @POId)"
+                + " AND (COALESCE(@From, '') = '' OR r.GrnDate >= @From) AND (COALESCE(@To, '') = '' OR r.GrnDate <= @To)";
+            DataSet ds = new DataSet();
+            using (StoresDb db = new StoresDb())
+            {
+                ds.Tables.Add(db.Table("SELECT o.PurchaseOrderId, o.PurchaseOrderNo, strftime('%d/%m/%Y', o.PODate) AS PODate, SUM(ri.RecQty) AS Quantity, MAX(l.UnitRate) AS UnitRate,"
+                    + " SUM(ri.RecQty * l.UnitRate) AS TotalValue " + filter + " GROUP BY o.PurchaseOrderId ORDER BY o.PODate, o.PurchaseOrderNo", values));
+                ds.Tables.Add(db.Table("SELECT DISTINCT r.ReceiptId, r.PurchaseOrderId, r.GrnNo, strftime('%d/%m/%Y', r.GrnDate) AS GrnDate, r.BillNo " + filter + " ORDER BY r.GrnNo", values));
+                ds.Tables.Add(DepartmentName(db, DepartmentId));
+            }
+            return ds;
         }
 
+        /// <summary>The receipts (GRNs) of one of the department's orders with their value; then their lines, and the department's name.</summary>
         public DataSet GetGrnDetails(int POId, int DepartmentId)
         {
-            throw new NotImplementedException();
+            object[] values = { "@POId", POId, "@DepartmentId", DepartmentId };
+            DataSet ds = new DataSet();
+            using (StoresDb db = new StoresDb())
+            {
+                ds.Tables.Add(db.Table("SELECT r.GrnNo, strftime('%d/%m/%Y', r.GrnDate) AS GrnDate, r.BillNo, SUM(ri.RecQty * l.UnitRate) AS Total "
+                    + ReceiptLines + " AND o.PurchaseOrderId = @POId GROUP BY r.ReceiptId ORDER BY r.GrnNo", values));
+                ds.Tables.Add(db.Table("SELECT r.GrnNo, ri.ItemId, ri.RecQty, l.UnitRate " + ReceiptLines + " AND o.PurchaseOrderId = @POId ORDER BY r.GrnNo", values));
+                ds.Tables.Add(DepartmentName(db, DepartmentId));
+            }
+            return ds;
         }
 
+        /// <summary>
+        /// The department's orders of a supplier (0 for any) dated between the ISO dates: Type "Item" gives
+        /// the lines of the item (0 for all) with quantity and rate, otherwise each order with its amounts.
+        /// </summary>
         public DataSet GetPOListBySupplierAndItem(string Type, int SupplierId, int ItemId, string FromDate, string ToDate, int DepartmentId)
         {
-            throw new NotImplementedException();
+            string orders = " FROM PurchaseOrders o{0} WHERE o.DepartmentId = @DepartmentId AND (@SupplierId = 0 OR o.SupplierId = @SupplierId)"
+                + " AND (COALESCE(@From, '') = '' OR o.PODate >= @From) AND (COALESCE(@To, '') = '' OR o.PODate <= @To)";
+            string sql = Type == "Item"
+                ? "SELECT o.PurchaseOrderNo, strftime('%d/%m/%Y', o.PODate) AS PODate, l.Quantity, l.UnitRate"
+                    + string.Format(orders, " JOIN PurchaseOrderItems l ON l.PurchaseOrderId = o.PurchaseOrderId") + " AND (@ItemId = 0 OR l.ItemId = @ItemId)"
+                : "SELECT o.PurchaseOrderNo, strftime('%d/%m/%Y', o.PODate) AS PODate, o.TotalAmount, o.DiscountAmount, o.VATPercent" + string.Format(orders, "");
+            DataSet ds = new DataSet();
+            ds.Tables.Add(StoresDb.Query(sql + " ORDER BY o.PODate, o.PurchaseOrderNo", "@SupplierId", SupplierId, "@ItemId", ItemId, "@DepartmentId", DepartmentId, "@From", FromDate, "@To", ToDate));
+            return ds;
         }
         #endregion
     }
