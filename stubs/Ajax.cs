@@ -131,10 +131,6 @@ namespace Ajax
         {
             if (token == null || token.Type == JTokenType.Null || token.Type == JTokenType.Undefined)
                 return target.IsValueType ? Activator.CreateInstance(target) : null;
-            if (target.IsArray && token.Type != JTokenType.Array)
-                token = new JArray(token);
-            if (target == typeof(bool) && token.Type == JTokenType.String)
-                return bool.Parse((string)token);
             return token.ToObject(target);
         }
     }
