@@ -24,14 +24,11 @@ function GetPODetails()
 }
 function onItemRowCheckboxClick(chk)
 {
-    $(chk).closest('tr').find('input[type=text]').prop('disabled', !chk.checked);
+    RowCheckBoxClick(null, chk);
 }
 function onHeadCheckBoxClick(header)
 {
-    $('#tblPOItems tr[name] input[type=checkbox]').each(function () {
-        this.checked = header.checked;
-        onItemRowCheckboxClick(this);
-    });
+    OnClickHeaderCheckBox('tblPOItems', 0, header);
 }
 function ReceiptsSaveClick()
 {
