@@ -32,8 +32,8 @@
              var txtdept=$('#hdnDepartment').val();
              
              
-            var dfrom = new Date(txtFromValue);
-            var dto = new Date(txtToValue);
+            var dfrom = new Date(txtFromValue.split('/').reverse().join('/'));
+            var dto = new Date(txtToValue.split('/').reverse().join('/'));
             
            if (Date.parse(dfrom) > Date.parse(dto))
             {

@@ -17,7 +17,7 @@
                     <strong>Equipment Report</strong>
                     <asp:RequiredFieldValidator ID="RequiredFieldValidator2" runat="server" 
                         ControlToValidate="ddlStatus" ErrorMessage="*" InitialValue="0" 
-                        Font-Size="XX-Small"></asp:RequiredFieldValidator>
+                        Font-Size="XX-Small" ValidationGroup="1"></asp:RequiredFieldValidator>
                     <br />
                     <table class="style19">
                         <tr>

@@ -9,14 +9,12 @@ function _onBodyLoad()
     Stores_Items.getCategories(function (response) {
         $('#tdCategories').html(response.value);
         getSubCategories();
+        getItems();
     });
 }
 function getSubCategories()
 {
-    Stores_Items.getSubCategories($('#ddlCategories').val(), function (response) {
-        $('#tdSubCategories').html(response.value);
-        getItems();
-    });
+    $('#tdSubCategories').html(Stores_Items.getSubCategories($('#ddlCategories').val()).value);
 }
 function getItems()
 {

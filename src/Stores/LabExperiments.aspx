@@ -91,7 +91,7 @@ function OnWSResponse2(response)
                 alert("Please Enter Experiment name ");
                 return;
             }
-            var selValues= $('#lstEquipment option');
+            var selValues= $('#lstEquipment :selected');
             for (var i = 0; i < selValues.length; i++) {
                 strEquipIds = strEquipIds+selValues[i].value +",";
             }
