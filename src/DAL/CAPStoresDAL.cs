@@ -460,6 +460,7 @@ namespace NsCAPDAL
                 object[] values = { "@Id", POId, "@No", PONo, "@DepartmentId", DepartmentId, "@SupplierId", SupplierId, "@Date", PODate,
                     "@Total", TotalAmount, "@Discount", DiscountAmount, "@Vat", VATPercent };
                 long id = POId;
+                DataTable received = db.Table("SELECT ItemId, RecQty FROM PurchaseOrderItems WHERE PurchaseOrderId = @Id", values);
                 if (POId == 0)
                 {
                     db.Exec("INSERT INTO PurchaseOrders (PurchaseOrderNo, DepartmentId, SupplierId, PODate, TotalAmount, DiscountAmount, VATPercent)"
@@ -473,8 +474,11 @@ namespace NsCAPDAL
                     db.Exec("DELETE FROM PurchaseOrderItems WHERE PurchaseOrderId = @Id", values);
                 }
                 foreach (DataRow dr in Items.Rows)
-                    db.Exec("INSERT INTO PurchaseOrderItems (PurchaseOrderId, ItemId, Quantity, UnitRate) VALUES (@Id, @ItemId, @Quantity, @Rate)",
-                        "@Id", id, "@ItemId", dr["Item"], "@Quantity", dr["Quantity"], "@Rate", dr["UnitRate"]);
+                {
+                    DataRow[] kept = received.Select("ItemId = " + dr["Item"]);
+                    db.Exec("INSERT INTO PurchaseOrderItems (PurchaseOrderId, ItemId, Quantity, UnitRate, RecQty) VALUES (@Id, @ItemId, @Quantity, @Rate, @RecQty)",
+                        "@Id", id, "@ItemId", dr["Item"], "@Quantity", dr["Quantity"], "@Rate", dr["UnitRate"], "@RecQty", kept.Length > 0 ? kept[0]["RecQty"] : 0);
+                }
             });
             return result.Contains("UNIQUE constraint failed") ? "Violation of UNIQUE KEY constraint on the purchase order number: " + result : result;
         }
@@ -536,7 +540,7 @@ namespace NsCAPDAL
                 "@SubCatId", SubCatId, "@AsOn", General.DateConversion(StockAsOn));
         }
 
-        /// <summary>Sets the items' opening stock (itemid, stockason, opstock, insertedby, insertedon); the stock moves by the change.</summary>
+        /// <summary>Sets the items' opening stock as on its date (itemid, stockason, opstock, insertedby, insertedon); the stock moves by the change.</summary>
         public string SaveOpeningStock(DataTable Stocks)
         {
             return StoresDb.Save(db =>
@@ -545,8 +549,8 @@ namespace NsCAPDAL
                 {
                     object[] values = { "@ItemId", dr["itemid"], "@AsOn", ((DateTime)dr["stockason"]).ToString("yyyy-MM-dd"), "@Qty", dr["opstock"],
                         "@By", dr["insertedby"], "@On", ((DateTime)dr["insertedon"]).ToString("yyyy-MM-dd HH:mm:ss") };
-                    db.Exec("UPDATE Items SET QtyInStock = QtyInStock + @Qty - COALESCE((SELECT SUM(OpStock) FROM OpeningStocks WHERE ItemId = @ItemId), 0) WHERE ItemId = @ItemId", values);
-                    db.Exec("DELETE FROM OpeningStocks WHERE ItemId = @ItemId", values);
+                    db.Exec("UPDATE Items SET QtyInStock = QtyInStock + @Qty - COALESCE((SELECT SUM(OpStock) FROM OpeningStocks WHERE ItemId = @ItemId AND StockAsOn = @AsOn), 0) WHERE ItemId = @ItemId", values);
+                    db.Exec("DELETE FROM OpeningStocks WHERE ItemId = @ItemId AND StockAsOn = @AsOn", values);
                     db.Exec("INSERT INTO OpeningStocks (ItemId, StockAsOn, OpStock, InsertedBy, InsertedOn) VALUES (@ItemId, @AsOn, @Qty, @By, @On)", values);
                 }
             });

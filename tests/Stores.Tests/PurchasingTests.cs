@@ -52,7 +52,7 @@ public class PurchasingTests(Site site)
     }
 
     [Fact]
-    public void ReceiptAgainstAnOrderRaisesStockAndWhatIsReceived()
+    public void ReceiptAgainstAnOrderRaisesStockAndWhatIsReceivedWhichAnEditKeeps()
     {
         Setup(702);
         site.Sql("INSERT INTO Indents (IndentId, IndentDate, DepartmentId) VALUES (702, '2026-05-01', 702); INSERT INTO IndentDetails (IndentId, ItemId, Quantity) VALUES (702, 7021, 1)");
@@ -65,6 +65,7 @@ public class PurchasingTests(Site site)
         object Receive(int[] items, string[] qtys) => browser.CallText("Stores_Receipts", "SaveReceipts", new { ReceiptId = 0, POId = po, BillNo = "B-1", GrnNo = grn,
             GrnDate = "05/05/2026", DCNo = "DC-1", arritemid = items, arrqty = qtys, DeptType = "C", total = 110, misCharges = 0 });
         Assert.Equal("", Receive(new[] { 7021, 7022 }, new[] { "4", "2" }));
+        Assert.Equal("", browser.CallText("PurchaseOrder", "SavePurchaseOrder", Order(po, "PO-702", 702, new[] { 7021, 7022 }, new[] { "10", "2" }, new[] { "12.5", "30" }, "185")));
         Assert.Equal(grn + 1, int.Parse(browser.CallText("Stores_Receipts", "getNewGrnNo", new { })));
         string lines = browser.CallText("Stores_Receipts", "GetPODetails", new { POId = po, AllowNew = true });
         Assert.Contains("<td align='center' name='quantity'>10</td><td align='center' name='quantity'>4</td>", lines);

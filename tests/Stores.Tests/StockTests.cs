@@ -16,7 +16,7 @@ public class StockTests(Site site)
     static string Stock(Browser browser, int item) => browser.CallText("Stores_stockadjustment", "GetResults", new { ItemId = item, AllowNew = true });
 
     [Fact]
-    public void OpeningStockIsSavedWithTheTokenOfItsDateAndReplacesTheEarlierOne()
+    public void OpeningStockIsSavedWithTheTokenOfItsDateAndReplacesTheEarlierOneOfThatDateOnly()
     {
         Setup(801);
         var browser = new Browser(site, 1);
@@ -35,6 +35,12 @@ public class StockTests(Site site)
         Assert.Equal("Invalid date parameter", Save("50", token.Substring(0, token.Length - 8) + "AAAAAAA="));
         Assert.Equal("Invalid date parameter", Save("50", "STOCKASON|01/04/2026"));
         Assert.Contains("<td align='right'>12</td>", Stock(browser, 8011));
+
+        string otherDate = JsonDocument.Parse(browser.CallText("Stores_stockentry", "GetItems", new { subcategoryid = 801, stockason = "02/04/2026" })).RootElement
+            .GetProperty("asondate")[0].GetProperty("stockason").GetString();
+        Assert.Equal("", Save("3", otherDate));
+        Assert.Contains("<td align='right'>15</td>", Stock(browser, 8011));
+        Assert.Contains("\"OpStock\": 2.0", browser.CallText("Stores_stockentry", "GetItems", new { subcategoryid = 801, stockason = "01/04/2026" }));
     }
 
     [Fact]
