@@ -642,17 +642,18 @@ namespace NsCAPDAL
 
         #region Issue reports
         /// <summary>
-        /// What was issued against the department's indents: each issue with its indent line, of a category,
-        /// sub category and item (0 for any) and issued between the ISO dates (empty for no bound).
+        /// What was issued against the department's indents: one row per indent line of a category, sub category
+        /// and item (0 for any), with what was issued against it between the ISO dates (empty for no bound),
+        /// the date of its latest issue there and, as SQLite takes a bare column from the row of the MAX, that issue's remarks.
         /// </summary>
         public DataTable GetIssuesByDeptAndItem(int DepartmentId, int CatId, int SubCatId, int ItemId, string FromDate, string ToDate)
         {
             return StoresDb.Query("SELECT p.DepartmentName, i.ItemName, n.IndentId, strftime('%d/%m/%Y', n.IndentDate) AS IndentDate, d.Quantity AS ReqQty,"
-                + " s.QuantityIssued, COALESCE(s.Remarks, '') AS Remarks, strftime('%d/%m/%Y', s.IssuedDate) AS IssuedDate FROM Issues s"
+                + " SUM(s.QuantityIssued) AS QuantityIssued, COALESCE(s.Remarks, '') AS Remarks, strftime('%d/%m/%Y', MAX(s.IssuedDate)) AS IssuedDate FROM Issues s"
                 + " JOIN Indents n ON n.IndentId = s.IndentId JOIN IndentDetails d ON d.IndentId = s.IndentId AND d.ItemId = s.ItemId"
                 + " JOIN Items i ON i.ItemId = s.ItemId LEFT JOIN Departments p ON p.DepartmentId = n.DepartmentId"
                 + " WHERE n.DepartmentId = @DepartmentId AND (@CatId = 0 OR i.CatId = @CatId) AND (@SubCatId = 0 OR i.SubCatId = @SubCatId) AND (@ItemId = 0 OR i.ItemId = @ItemId)"
-                + " AND (COALESCE(@From, '') = '' OR s.IssuedDate >= @From) AND (COALESCE(@To, '') = '' OR s.IssuedDate <= @To) ORDER BY s.IssuedDate, s.IssueId",
+                + " AND (COALESCE(@From, '') = '' OR s.IssuedDate >= @From) AND (COALESCE(@To, '') = '' OR s.IssuedDate <= @To) GROUP BY d.IndentDetailId ORDER BY MAX(s.IssuedDate), d.IndentDetailId",
                 "@DepartmentId", DepartmentId, "@CatId", CatId, "@SubCatId", SubCatId, "@ItemId", ItemId, "@From", FromDate, "@To", ToDate);
         }
         #endregion

@@ -16,7 +16,7 @@ public class ReportTests(Site site)
     }
 
     [Fact]
-    public void IssuesReportListsTheDepartmentsIssuesByItemAndDate()
+    public void IssuesReportListsTheDepartmentsIssuesByItemAndDateCountingEachIndentLineOnce()
     {
         Setup(1001);
         var browser = new Browser(site, 1001);
@@ -27,7 +27,7 @@ public class ReportTests(Site site)
         Assert.DoesNotContain("rest", report);
         report = browser.CallText("Stores_IssuesReport", "GetResults", Args(0, "01/07/2026", "31/07/2026", "Dept"));
         Assert.Contains("<td class='cellBorder' nowrap='nowrap'>Dept 1001</td>", report);
-        Assert.Contains("<td class='cellBorder' align='center'>6</td>", report);
+        Assert.Contains("<td class='cellBorder'>&nbsp;</td><td class='cellBorder' align='center'>6</td><td class='cellBorder'>&nbsp;</td><td class='cellBorder' align='center'>6</td>", report);
 
         var admin = new Browser(site, 1001, "1");
         Assert.DoesNotContain("Dept 1001", admin.CallText("Stores_IssuesReport", "GetResults", Args(0, "", "", "Dept")));
@@ -59,13 +59,14 @@ public class ReportTests(Site site)
     }
 
     [Fact]
-    public void DepartmentIssuesReportTotalsTheIssuesOfAnItem()
+    public void DepartmentIssuesReportTotalsTheIssuesOfAnItemOneRowPerIndentLine()
     {
         Setup(1004);
         var browser = new Browser(site, 1004);
         Assert.Contains("txtFrom", browser.Get("Stores/DeptIssuesReport.aspx"));
         string report = browser.CallText("Stores_DeptIssuesReport", "GetResults", new { CatId = 1004, SubCatId = 0, ItemId = 10041, FromDate = "", ToDate = "", ItemName = "Beaker 1004" });
-        Assert.Contains("<td style='text-align:center'>02/07/2026</td><td style='text-align:center'>1</td><td style='text-align:center'>part</td>", report);
+        Assert.Contains("<td>1</td><td style='text-align:center'>10/07/2026</td><td style='text-align:center'>4</td><td style='text-align:center'>rest</td>", report);
+        Assert.DoesNotContain("<td>2</td>", report);
         Assert.Contains("<td style='text-align:center'>4</td>", report);
         Assert.DoesNotContain("20/07/2026", report);
     }
