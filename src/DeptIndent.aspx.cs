@@ -31,7 +31,7 @@ public class DeptIndent : System.Web.UI.Page,IRequiresSessionState
         strBld.Append("<option value='0' >--Select--</option>");
         foreach (DataRow row in dtCat.Rows)
         {
-            strBld.Append("<option  value='" + row["CatId"].ToString() + "'>" + row["CatName"].ToString() + "</option>");
+            strBld.Append("<option  value='" + row["CatId"].ToString() + "'>" + HttpUtility.HtmlEncode(row["CatName"].ToString()) + "</option>");
         }
         strBld.Append("</select>");
         return strBld.ToString();
@@ -49,7 +49,7 @@ public class DeptIndent : System.Web.UI.Page,IRequiresSessionState
         {
             foreach (DataRow row in dt.Rows)
             {               
-                strBld.Append("<option  value='" + row["SubCatId"].ToString() + "'>" + row["SubCatName"].ToString() + "</option>");
+                strBld.Append("<option  value='" + row["SubCatId"].ToString() + "'>" + HttpUtility.HtmlEncode(row["SubCatName"].ToString()) + "</option>");
             }
         }
         strBld.Append("</select>");
@@ -58,7 +58,7 @@ public class DeptIndent : System.Web.UI.Page,IRequiresSessionState
     [AjaxMethod(HttpSessionStateRequirement.Read)]
     public string LoadEquipments()
     {
-        int DeptId = Convert.ToInt16(Session["DepartmentId"]);
+        int DeptId = Convert.ToInt32(Session["DepartmentId"]);
         StringBuilder strBld = new StringBuilder();
         CAPStoresDAL dalStores = new CAPStoresDAL();
         DataTable dtCat = dalStores.GetEquipmentListByDepartment(DeptId);
@@ -66,7 +66,7 @@ public class DeptIndent : System.Web.UI.Page,IRequiresSessionState
         strBld.Append("<option value='0' >--Select--</option>");
         foreach (DataRow row in dtCat.Rows)
         {
-            strBld.Append("<option  value='" + row["EquipmentId"].ToString() + "'>" + row["EquipmentType"].ToString() + " (" + row["LabName"].ToString() + " )</option>");
+            strBld.Append("<option  value='" + row["EquipmentId"].ToString() + "'>" + HttpUtility.HtmlEncode(row["EquipmentType"].ToString()) + " (" + HttpUtility.HtmlEncode(row["LabName"].ToString()) + " )</option>");
         }
          strBld.Append("</select>");
          return strBld.ToString();
@@ -77,7 +77,7 @@ public class DeptIndent : System.Web.UI.Page,IRequiresSessionState
     {
         StringBuilder strBld = new StringBuilder();
         CAPStoresDAL dalStores = new CAPStoresDAL();       
-        int deptid = Convert.ToInt16(Session["DepartmentId"]);
+        int deptid = Convert.ToInt32(Session["DepartmentId"]);
         DataTable dt = null, dtIndentDetails = null;
         int rowcount = 0;
         if (SubCatId > 0 || EquipmentId > 0)
@@ -94,7 +94,7 @@ public class DeptIndent : System.Web.UI.Page,IRequiresSessionState
         
         strBld.Append("<table id='tblConsumablesList' width='98%' cellspacing='0' cellpadding='2' class='popupTable'>");
         strBld.Append("<tr class='gvHeaderStyle'>");
-        strBld.Append("<td style='width:3%'><input type='checkbox' id='chkHead'   onclick=OnClickHeaderCheckBox('tblConsumablesList',0,this)" + (!AllowEdit ? "disabled='disabled'" : "") + " ></td>");
+        strBld.Append("<td style='width:3%'><input type='checkbox' id='chkHead'   onclick=OnClickHeaderCheckBox('tblConsumablesList',0,this) " + (!AllowEdit ? "disabled='disabled'" : "") + " ></td>");
         strBld.Append("<td style='width:4%;display:none;' align='left'>Consumable Id</td>");
         if(EquipmentId>0)
         {
@@ -117,12 +117,12 @@ public class DeptIndent : System.Web.UI.Page,IRequiresSessionState
             for (int count = 0; count < rowcount; count++)
             {
                 DataRow row = dt.Rows[count];
-                Id = Convert.ToInt16(row["ConsumableId"]);
+                Id = Convert.ToInt32(row["ConsumableId"]);
                 strBld.Append("<tr>");
                 strBld.Append("<td><input type='checkbox' id='chkSelect' value='" + Id + "'  onclick=\"RowCheckBoxClick('tblConsumablesList'," + i.ToString() + ",this)\"" + (!AllowEdit ? "disabled='disabled'" : "" ) +" /></td>");         
                 strBld.Append("<td style='display:none;'>" + Id + "</td>");                               
-                strBld.Append("<td align='left'>" + row["ConsumableName"].ToString() + "</td>");
-                strBld.Append("<td align='left'>" + row["UnitName"].ToString() + "</td>");
+                strBld.Append("<td align='left'>" + HttpUtility.HtmlEncode(row["ConsumableName"].ToString()) + "</td>");
+                strBld.Append("<td align='left'>" + HttpUtility.HtmlEncode(row["UnitName"].ToString()) + "</td>");
                 DataRow[] rows = dtIndentDetails.Select("ConsumableId=" + Id);
                 double availbleQty = 0;
                 if (rows.Length > 0)
@@ -130,7 +130,7 @@ public class DeptIndent : System.Web.UI.Page,IRequiresSessionState
                         availbleQty = Convert.ToDouble(rows[0]["QtyInStock"].ToString());
                 }
                 strBld.Append("<td style='text-align:center'>" + availbleQty + "</td>");
-                strBld.Append("<td style='text-align:right'><input type='text' id='txtqty_'" + count.ToString() + " value='0'  onfocus=\"selectContent(this)\" onkeypress='validate(event);' onblur='validateEmpty(this)'  style='width:80%;text-align:right' disabled='true'></td>");
+                strBld.Append("<td style='text-align:right'><input type='text' id='txtqty_" + count.ToString() + "' value='0'  onfocus=\"selectContent(this)\" onkeypress='validate(event);' onblur='validateEmpty(this)'  style='width:80%;text-align:right' disabled='true'></td>");
                 strBld.Append("<td><input type='text' id='txtPurpose' style='width:96%' disabled='true'></td>");  
                 strBld.Append("<td align='right'><input type='text' value='" + row["EstPrice"].ToString() + "' style='border:0px;text-align:right' disabled='disabled'/></td>");                             
                 strBld.Append("</tr>");

@@ -95,9 +95,8 @@ public partial class Stores_DeptIssuesReport : System.Web.UI.Page
     public string LoadEquipments()
     {
         
-        // Convert.ToInt16 narrows the session value, so a department id outside -32768..32767
-        // throws OverflowException; a missing session value becomes 0.
-        Int32 _DeptId = Convert.ToInt16(Session["DepartmentId"]);
+        // A missing session value becomes 0.
+        Int32 _DeptId = Convert.ToInt32(Session["DepartmentId"]);
        
         StringBuilder _sb = new StringBuilder();
         CAPStoresDAL _DAL = new CAPStoresDAL();
@@ -165,10 +164,7 @@ public partial class Stores_DeptIssuesReport : System.Web.UI.Page
                 _sb.Append("<td style='text-align:center'>" + HttpUtility.HtmlEncode(_row["IssuedDate"].ToString()) + "</td>");
                 _sb.Append("<td style='text-align:center'>" + HttpUtility.HtmlEncode(_row["QuantityIssued"].ToString()) + "</td>");
                 _sb.Append("<td style='text-align:center'>" + HttpUtility.HtmlEncode(_row["Remarks"].ToString()) + "</td>");
-                // The running total parses each quantity as Int16, so a fractional or non-numeric
-                // quantity throws FormatException and one above 32767 throws OverflowException,
-                // failing the whole report.
-                _tqnty += Convert.ToInt16(_row["QuantityIssued"].ToString());
+                _tqnty += Convert.ToDouble(_row["QuantityIssued"].ToString());
                 _sb.Append("</tr>");
                 i++;
             }

@@ -57,11 +57,11 @@ public partial class DeptReceipts : System.Web.UI.Page
             {
                 sb.Append("<tr name='" + dr["ItemId"].ToString() + "'>");
                 sb.Append("<td>" + counter.ToString() + "</td>");
-                sb.Append("<td align='left'>" + dr["ItemName"].ToString() + "</td>");
-                sb.Append("<td align='left'>" + dr["UnitName"].ToString() + "</td>");
+                sb.Append("<td align='left'>" + HttpUtility.HtmlEncode(dr["ItemName"].ToString()) + "</td>");
+                sb.Append("<td align='left'>" + HttpUtility.HtmlEncode(dr["UnitName"].ToString()) + "</td>");
                 sb.Append("<td align='right'>" + dr["Quantity"].ToString() + "</td>");
                 sb.Append("<td align='right'>" + dr["QuantityIssued"].ToString() + "</td>");
-                sb.Append("<td align='left'>" + dr["Remarks"].ToString() + "</td>");
+                sb.Append("<td align='left'>" + HttpUtility.HtmlEncode(dr["Remarks"].ToString()) + "</td>");
                 sb.Append("</tr>");
                 counter++;
             }

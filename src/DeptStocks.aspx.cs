@@ -36,7 +36,7 @@ public partial class Stores_DeptStocks : System.Web.UI.Page
         sb.Append("<option value='0' >--Select--</option>");
         foreach (DataRow dr in dtCategories.Rows)
         {
-            sb.Append("<option  value='" + dr["CatId"].ToString() + "'>" + dr["CatName"].ToString() + "</option>");
+            sb.Append("<option  value='" + dr["CatId"].ToString() + "'>" + HttpUtility.HtmlEncode(dr["CatName"].ToString()) + "</option>");
         }
         sb.Append("</select>");
 
@@ -54,7 +54,7 @@ public partial class Stores_DeptStocks : System.Web.UI.Page
         sb.Append("<option value='0' >--Select--</option>");
         foreach (DataRow dr in dtSubCategories.Rows)
         {
-            sb.Append("<option  value='" + dr["SubCatId"].ToString() + "'>" + dr["SubCatName"].ToString() + "</option>");
+            sb.Append("<option  value='" + dr["SubCatId"].ToString() + "'>" + HttpUtility.HtmlEncode(dr["SubCatName"].ToString()) + "</option>");
         }
         sb.Append("</select>");
 
@@ -64,7 +64,7 @@ public partial class Stores_DeptStocks : System.Web.UI.Page
     [AjaxMethod(HttpSessionStateRequirement.Read)]
     public string LoadEquipments()
     {
-        int intDeptId = Convert.ToInt16(Session["DepartmentId"]);
+        int intDeptId = Convert.ToInt32(Session["DepartmentId"]);
         StringBuilder sb = new StringBuilder();
         CAPStoresDAL objStores = new CAPStoresDAL();
         DataTable dtEquipments = objStores.GetEquipmentListByDepartment(intDeptId);
@@ -72,7 +72,7 @@ public partial class Stores_DeptStocks : System.Web.UI.Page
         sb.Append("<option value='0' >--Select--</option>");
         foreach (DataRow dr in dtEquipments.Rows)
         {
-            sb.Append("<option  value='" + dr["EquipmentId"].ToString() + "'>" + dr["EquipmentType"].ToString() + " (" + dr["LabName"].ToString() + " )</option>");
+            sb.Append("<option  value='" + dr["EquipmentId"].ToString() + "'>" + HttpUtility.HtmlEncode(dr["EquipmentType"].ToString()) + " (" + HttpUtility.HtmlEncode(dr["LabName"].ToString()) + " )</option>");
         }
         sb.Append("</select>");
 
@@ -84,7 +84,7 @@ public partial class Stores_DeptStocks : System.Web.UI.Page
     {
         StringBuilder sb = new StringBuilder();
         CAPStoresDAL objStores = new CAPStoresDAL();
-        int intDeptId = Convert.ToInt16(Session["DepartmentId"]);
+        int intDeptId = Convert.ToInt32(Session["DepartmentId"]);
         DataTable dtConsumables = null;
         DataTable dtStock = null;
         DataTable dtRequested = null;
@@ -118,11 +118,11 @@ public partial class Stores_DeptStocks : System.Web.UI.Page
             for (int i = 0; i < Cnt; i++)
             {
                 DataRow dr = dtConsumables.Rows[i];
-                int ConsumableId = Convert.ToInt16(dr["ConsumableId"]);
+                int ConsumableId = Convert.ToInt32(dr["ConsumableId"]);
                 sb.Append("<tr>");
                 sb.Append("<td>" + No + "</td>");
-                sb.Append("<td align='left'>" + dr["ConsumableName"].ToString() + "</td>");
-                sb.Append("<td align='left'>" + dr["UnitName"].ToString() + "</td>");
+                sb.Append("<td align='left'>" + HttpUtility.HtmlEncode(dr["ConsumableName"].ToString()) + "</td>");
+                sb.Append("<td align='left'>" + HttpUtility.HtmlEncode(dr["UnitName"].ToString()) + "</td>");
                 DataRow[] drStock = dtStock.Select("ConsumableId=" + ConsumableId);
                 double qtyInStock = 0.0;
                 if (drStock.Length > 0)

@@ -105,8 +105,8 @@ public partial class Stores_DeptIndentReport : System.Web.UI.Page,IRequiresSessi
     [AjaxMethod(HttpSessionStateRequirement.Read)]
     public string LoadEquipments()
     {
-        // A missing DepartmentId converts to 0, not an error. A value above 32767 throws.
-        int DepartmentId = Convert.ToInt16(Session["DepartmentId"]);
+        // A missing DepartmentId converts to 0, not an error.
+        int DepartmentId = Convert.ToInt32(Session["DepartmentId"]);
         StringBuilder sb = new StringBuilder();
         CAPStoresDAL CapStoresDAL = new CAPStoresDAL();
         DataTable Ds = CapStoresDAL.GetEquipmentListByDepartment(DepartmentId);
@@ -180,12 +180,9 @@ public partial class Stores_DeptIndentReport : System.Web.UI.Page,IRequiresSessi
                        sb.Append("<td style='text-align:center'>" + HttpUtility.HtmlEncode(dr["QuantityIssued"].ToString()) + "</td>");
                        sb.Append("<td style='text-align:center'>" + HttpUtility.HtmlEncode(dr["Remarks"].ToString()) + "</td>");
                      
-                       // Both quantities must be whole numbers within Int16 range (-32768 to
-                       // 32767). A blank, fractional or larger value throws, and the whole report
-                       // call fails. Each row adds to its total, so rows 5 and 3 give a Requested
-                       // total of 8.
-                       total += Convert.ToInt16(dr["ReqQty"].ToString());
-                       TotalIssuedQty += Convert.ToInt16(dr["QuantityIssued"].ToString());
+                       // Each row adds to its total, so rows 5 and 3 give a Requested total of 8.
+                       total += Convert.ToDouble(dr["ReqQty"].ToString());
+                       TotalIssuedQty += Convert.ToDouble(dr["QuantityIssued"].ToString());
                        sb.Append("</tr>");
                        counter = counter + 1;
                    }

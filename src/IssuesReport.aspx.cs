@@ -33,7 +33,7 @@ public partial class Stores_IssuesReport : System.Web.UI.Page
             sbDepart.Append("<option value='0'>--All--</option>");
             foreach (DataRow drDep in dtDepart.Rows)
             {
-                sbDepart.Append("<option value='" + drDep["DepartmentId"].ToString() + "'>" + drDep["DepartmentName"].ToString() + "</option>");
+                sbDepart.Append("<option value='" + drDep["DepartmentId"].ToString() + "'>" + HttpUtility.HtmlEncode(drDep["DepartmentName"].ToString()) + "</option>");
             }
             sbDepart.Append("</Select>");
         }
@@ -51,7 +51,7 @@ public partial class Stores_IssuesReport : System.Web.UI.Page
         foreach (DataRow dr in dtCategories.Rows)
         {
 
-            sb.Append("<option  value='" + dr["CatId"].ToString() + "'>" + dr["CatName"].ToString() + "</option>");
+            sb.Append("<option  value='" + dr["CatId"].ToString() + "'>" + HttpUtility.HtmlEncode(dr["CatName"].ToString()) + "</option>");
 
         }
         sb.Append("</select>");
@@ -71,7 +71,7 @@ public partial class Stores_IssuesReport : System.Web.UI.Page
         foreach (DataRow dr in dtCategories.Rows)
         {
 
-            sb.Append("<option  value='" + dr["SubCatId"].ToString() + "'>" + dr["SubCatName"].ToString() + "</option>");
+            sb.Append("<option  value='" + dr["SubCatId"].ToString() + "'>" + HttpUtility.HtmlEncode(dr["SubCatName"].ToString()) + "</option>");
 
         }
         sb.Append("</select>");
@@ -91,7 +91,7 @@ public partial class Stores_IssuesReport : System.Web.UI.Page
         foreach (DataRow dr in dtCategories.Rows)
         {
 
-            sb.Append("<option  value='" + dr["ItemId"].ToString() + "'>" + dr["ItemName"].ToString() + "</option>");
+            sb.Append("<option  value='" + dr["ItemId"].ToString() + "'>" + HttpUtility.HtmlEncode(dr["ItemName"].ToString()) + "</option>");
 
         }
         sb.Append("</select>");
@@ -110,7 +110,7 @@ public partial class Stores_IssuesReport : System.Web.UI.Page
             DepartmId = int.Parse(HttpContext.Current.Session["DepartmentId"].ToString());
             if (HttpContext.Current.Session["LevelId"].ToString() == "1")
             {
-                DepartmId = General.GetAdminDepartmentId();
+                DepartmId = DeptId > 0 ? DeptId : General.GetAdminDepartmentId();
             } 
 
         }
@@ -155,20 +155,20 @@ public partial class Stores_IssuesReport : System.Web.UI.Page
                 sb.Append("<td class='cellBorder'>" + No.ToString() + "</td>");
                 if (_Type == "Dept")
                 {
-                    sb.Append("<td class='cellBorder' nowrap='nowrap'>" + dr["DepartmentName"].ToString() + "</td>");
+                    sb.Append("<td class='cellBorder' nowrap='nowrap'>" + HttpUtility.HtmlEncode(dr["DepartmentName"].ToString()) + "</td>");
                 }
                 else
                 {
-                    sb.Append("<td align='left' class='cellBorder'>" + dr["ItemName"].ToString() + "</td>");
+                    sb.Append("<td align='left' class='cellBorder'>" + HttpUtility.HtmlEncode(dr["ItemName"].ToString()) + "</td>");
                     sb.Append("<td align='center' class='cellBorder'>" + dr["IndentId"].ToString() + "</td>");
                     sb.Append("<td align='center' class='cellBorder'>" + dr["IndentDate"].ToString() + "</td>");
                 }
                  sb.Append("<td align='center' class='cellBorder'>" + dr["ReqQty"].ToString() + "</td>");
                  sb.Append("<td align='center' class='cellBorder'>--</td>");
                  sb.Append("<td align='center' class='cellBorder'>" + dr["QuantityIssued"].ToString() + "</td>");
-                sb.Append("<td align='left' class='cellBorder'>" + dr["Remarks"].ToString() + "&nbsp;</td>");
-                reqtotQty += Convert.ToInt16((dr["ReqQty"].ToString()));
-                issuedTotQty += Convert.ToInt16((dr["QuantityIssued"].ToString()));
+                sb.Append("<td align='left' class='cellBorder'>" + HttpUtility.HtmlEncode(dr["Remarks"].ToString()) + "&nbsp;</td>");
+                reqtotQty += Convert.ToDouble((dr["ReqQty"].ToString()));
+                issuedTotQty += Convert.ToDouble((dr["QuantityIssued"].ToString()));
                 sb.Append("</tr>");
                 No = No + 1;
 

@@ -47,7 +47,7 @@ public partial class ItemsMaster : System.Web.UI.Page
         sb.Append("<tr align='left' class='gvHeaderStyle'><td style='display:none'>Id</td><td style='width:70%'>Item Name</td><td style='width:15%'></td><td style='width:15%'></td>");
         foreach (DataRow dr in dt.Rows)
         {
-            sb.Append("<tr align='left'><td style='display:none'>" + dr["ItemId"].ToString() + "</td><td>" + dr["ItemName"].ToString() + "</td>");
+            sb.Append("<tr align='left'><td style='display:none'>" + dr["ItemId"].ToString() + "</td><td>" + HttpUtility.HtmlEncode(dr["ItemName"].ToString()) + "</td>");
             sb.Append("<td>" + (AllowEdit ? "<span class='spanLink' onclick='OnFurnitureEditClick(" + counter.ToString() + ")'>Edit</span>" : "") + "</td>");
             sb.Append("<td>" + (AllowDelete ? "<span class='spanLink' onclick='OnFurnitureDeleteClick(" + counter.ToString() + ")'>Delete</span>" : "") + "</td></tr>");
             counter++;

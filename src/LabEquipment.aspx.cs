@@ -21,7 +21,7 @@ public partial class LabEquipment : System.Web.UI.Page
             int intDeptId = 0;
             if (Session["DepartmentId"] != null)
             {
-                intDeptId = Convert.ToInt16(Session["DepartmentId"]);
+                intDeptId = Convert.ToInt32(Session["DepartmentId"]);
                 objStores = new CAPStoresDAL();
                 DataTable dtLabs = objStores.GetLabsByDepartment(intDeptId);
                 if (dtLabs != null)
@@ -67,10 +67,10 @@ public partial class LabEquipment : System.Web.UI.Page
             for (int i = 0; i < Cnt; i++)
             {
                 DataRow dr = dtEquipments.Rows[i];
-                int EquipId = Convert.ToInt16(dr["EquipmentId"]);
+                int EquipId = Convert.ToInt32(dr["EquipmentId"]);
                 sbEquipList.Append("<tr>");
                 sbEquipList.Append("<td>" + Convert.ToString(i + 1) + "</td>");
-                sbEquipList.Append("<td align='left' title='" + dr["EquipmentId"].ToString() + "'>" + dr["EquipmentType"].ToString() + "</td>");
+                sbEquipList.Append("<td align='left' title='" + dr["EquipmentId"].ToString() + "'>" + HttpUtility.HtmlEncode(dr["EquipmentType"].ToString()) + "</td>");
                 sbEquipList.Append("<td align='center'>" + (dr["InstallDate"] != DBNull.Value ? dr["InstallDate"].ToString() : "") + "</td>");
                 sbEquipList.Append("<td><div class='editimage' onclick='_onEditClick(" + EquipId + ")' style='display:" + (AllowEdit ? "block" : "none") + "'></div></td>");
                 sbEquipList.Append("<td><div class='deleteimage' onclick='_onDeleteClick(" + EquipId + ")' style='display:" + (AllowDelete ? "block" : "none") + "'></div></td>");

@@ -33,7 +33,7 @@ public partial class PurchaseOrder : System.Web.UI.Page
             str.Append("<option value='0'>--Select--</option>");
             foreach (DataRow dr in dt.Rows)
             {
-                str.Append("<option title='" + dr["UnitName"].ToString() + "'" + " value='" + dr["ItemId"].ToString() + "' name='" + dr["unitprice"].ToString() + "'>" + dr["ItemName"].ToString() + "</option>");
+                str.Append("<option title='" + HttpUtility.HtmlEncode(dr["UnitName"].ToString()) + "'" + " value='" + dr["ItemId"].ToString() + "' name='" + dr["unitprice"].ToString() + "'>" + HttpUtility.HtmlEncode(dr["ItemName"].ToString()) + "</option>");
             }
             str.Append("</Select>");
         }
@@ -53,7 +53,7 @@ public partial class PurchaseOrder : System.Web.UI.Page
             suppliers.Append("<option value='0'>--Select--</option>");
             foreach (DataRow dr in dt.Rows)
             {
-                suppliers.Append("<option value='" + dr["SupplierID"].ToString() + "'>" + dr["SupplierName"].ToString() + "</option>");
+                suppliers.Append("<option value='" + dr["SupplierID"].ToString() + "'>" + HttpUtility.HtmlEncode(dr["SupplierName"].ToString()) + "</option>");
             }
             suppliers.Append("</Select>");
         }
@@ -150,7 +150,7 @@ public partial class PurchaseOrder : System.Web.UI.Page
                      int id = Convert.ToInt32(dr["PurchaseOrderId"]);
                     sb.Append("<tr>");
                     sb.Append("<td title='" + id + "'>" + counter + "</td>");
-                    sb.Append("<td title='" + dr["SupplierId"].ToString() + "' align='left'>" + dr["PurchaseOrderNo"].ToString() + "</td>");
+                    sb.Append("<td title='" + dr["SupplierId"].ToString() + "' align='left'>" + HttpUtility.HtmlEncode(dr["PurchaseOrderNo"].ToString()) + "</td>");
                     sb.Append("<td align='center'>" + dr["PODate"].ToString() + "</td>");
 
                     double totalAmount = Convert.ToDouble(dr["TotalAmount"]);
@@ -187,10 +187,14 @@ public partial class PurchaseOrder : System.Web.UI.Page
         dt = dalPoItems.GetPurchaseOrderDetails(PoId);
         return dt;
     }
-    [Ajax.AjaxMethod]
+    [Ajax.AjaxMethod(Ajax.HttpSessionStateRequirement.ReadWrite)]
     public string DeletePurchaseOrder(int poId)
     {
+        if (System.Web.HttpContext.Current.Session["LevelId"] == null)
+        {
+            return "Sorry, your session has expired";
+        }
         CAPStoresDAL dal = new CAPStoresDAL();
-        return dal.DeletePurchaseOrder(poId);
+        return dal.DeletePurchaseOrder(poId, int.Parse(System.Web.HttpContext.Current.Session["DepartmentId"].ToString()));
     }
 }

@@ -61,7 +61,7 @@ public partial class Stores_Receipts : System.Web.UI.Page
            if (dt != null)
            {
                foreach (DataRow dr in dt.Rows)
-                   sb.Append("<option value='" + dr["PurchaseOrderID"].ToString() + "'>" + dr["PurchaseOrderNo"].ToString() + "</option>");
+                   sb.Append("<option value='" + dr["PurchaseOrderID"].ToString() + "'>" + HttpUtility.HtmlEncode(dr["PurchaseOrderNo"].ToString()) + "</option>");
            }
            sb.Append("</select>");
            return sb.ToString();
@@ -96,8 +96,8 @@ public partial class Stores_Receipts : System.Web.UI.Page
                     hasItems = true;
                     sb.Append("<tr name='" + dr["ItemID"].ToString() + "'>");
                     sb.Append("<td align='left'><input type='checkbox' name='" + dr["UnitRate"].ToString() + "' onclick='onItemRowCheckboxClick(this)' "+(AllowNew==false?"disabled='disabled'":"")+"></td>");
-                    sb.Append("<td align='left'>" + dr["ItemName"].ToString() + "</td>");
-                    sb.Append("<td align='left'>" + dr["UnitName"].ToString() + "</td>");
+                    sb.Append("<td align='left'>" + HttpUtility.HtmlEncode(dr["ItemName"].ToString()) + "</td>");
+                    sb.Append("<td align='left'>" + HttpUtility.HtmlEncode(dr["UnitName"].ToString()) + "</td>");
                     sb.Append("<td align='center' name='quantity'>" + dr["Quantity"].ToString() + "</td>");
                     sb.Append("<td align='center' name='quantity'>" + dr["RecQty"].ToString() + "</td>");
                     sb.Append("<td align='center' name='quantity'><input type='text' id='txt_" + dr["itemid"].ToString() + "' style='text-align:center;width:75px;border-color:white;color:Black' disabled='disabled' value='"+rcvleft.ToString()+"' /></td>");

@@ -110,9 +110,7 @@ public partial class Stores_ReceiptsReport : System.Web.UI.Page
         // expired session.
         if (_DepartmentId > 0)
         {
-            // Purchase orders are not filtered by supplier, item or department here; the arguments
-            // are unused.
-            DataTable _dt = _DAL.GetPos();
+            DataTable _dt = _DAL.GetPos(SupplierId, ItemId, _DepartmentId);
             if (_dt != null && _dt.Rows.Count > 0)
             {
                 // ToTable with distinct=true keeps one row per PurchaseOrderId/PurchaseOrderNo

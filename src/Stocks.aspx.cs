@@ -32,7 +32,7 @@ public partial class Stores_Stocks : System.Web.UI.Page
         sb.Append("<select id='ddlCategories'  onchange='getSubCategories();' style='width:80%' >");
         sb.Append("<option value='0' >--All--</option>");
         foreach (DataRow dr in dt.Rows)
-            sb.Append("<option  value='" + dr["CatId"].ToString() + "'>" + dr["CatName"].ToString() + "</option>");
+            sb.Append("<option  value='" + dr["CatId"].ToString() + "'>" + HttpUtility.HtmlEncode(dr["CatName"].ToString()) + "</option>");
         sb.Append("</select>");
         return sb.ToString();
     }
@@ -46,7 +46,7 @@ public partial class Stores_Stocks : System.Web.UI.Page
         sb.Append("<select id='ddlSubCategories'  onchange='getItems()' style='width:80%' >");
         sb.Append("<option value='0' >--All--</option>");
         foreach (DataRow dr in dt.Rows)
-            sb.Append("<option  value='" + dr["SubCatId"].ToString() + "'>" + dr["SubCatName"].ToString() + "</option>");
+            sb.Append("<option  value='" + dr["SubCatId"].ToString() + "'>" + HttpUtility.HtmlEncode(dr["SubCatName"].ToString()) + "</option>");
         sb.Append("</select>");
         return sb.ToString();
     }
@@ -60,7 +60,7 @@ public partial class Stores_Stocks : System.Web.UI.Page
         sb.Append("<select id='ddlItems'  style='width:80%' >");
         sb.Append("<option value='0' >--All--</option>");
         foreach (DataRow dr in dt.Rows)
-            sb.Append("<option  value='" + dr["ItemId"].ToString() + "'>" + dr["ItemName"].ToString() + "</option>");
+            sb.Append("<option  value='" + dr["ItemId"].ToString() + "'>" + HttpUtility.HtmlEncode(dr["ItemName"].ToString()) + "</option>");
         sb.Append("</select>");
         return sb.ToString();
     }
@@ -72,7 +72,7 @@ public partial class Stores_Stocks : System.Web.UI.Page
         CAPStoresDAL dalStore = new CAPStoresDAL();
         DataSet ds = dalStore.GetItemsStocks(CatId, SubCatId, ItemId);
         sb.Append("<table width='75%' class='gvStyleNew' id='tblItems' align='center' cellspacing='1' cellpadding='2'>");
-        if (ds.Tables.Count > 0)
+        if (ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0)
         {
             DataTable dtItems = ds.Tables[0];
             if (dtItems != null && dtItems.Rows.Count > 0)
@@ -107,7 +107,7 @@ public partial class Stores_Stocks : System.Web.UI.Page
                     totalInStock += qtyInStock;
                     sb.Append("<tr class='gvItemStyleNew'>");
                     sb.Append("<td>" + sno.ToString() + "</td>");
-                    sb.Append("<td>" + dr["ItemName"].ToString() + "</td>");
+                    sb.Append("<td>" + HttpUtility.HtmlEncode(dr["ItemName"].ToString()) + "</td>");
                     sb.Append("<td style='text-align:center'>" + qtyPending + "</td>");
                     sb.Append("<td style='text-align:center'>" + qtyInStock + "</td>");
                     sb.Append("<td style='text-align:center'>" + qtyOrdered + "</td>");

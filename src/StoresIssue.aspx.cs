@@ -46,7 +46,7 @@ public class StoresIssue : System.Web.UI.Page,IRequiresSessionState
         strBld.Append("<option value='0' >--All--</option>");
         foreach (DataRow row in dtCat.Rows)
         {
-            strBld.Append("<option  value='" + row["CatId"].ToString() + "'>" + row["CatName"].ToString() + "</option>");
+            strBld.Append("<option  value='" + row["CatId"].ToString() + "'>" + HttpUtility.HtmlEncode(row["CatName"].ToString()) + "</option>");
         }
         strBld.Append("</select>");
         return strBld.ToString();
@@ -63,7 +63,7 @@ public class StoresIssue : System.Web.UI.Page,IRequiresSessionState
         strBld.Append("<option value='0' >--All--</option>");
         foreach (DataRow row in dt.Rows)
         {
-            strBld.Append("<option  value='" + row["SubCatId"].ToString() + "'>" + row["SubCatName"].ToString() + "</option>");
+            strBld.Append("<option  value='" + row["SubCatId"].ToString() + "'>" + HttpUtility.HtmlEncode(row["SubCatName"].ToString()) + "</option>");
         }
         strBld.Append("</select>");
         return strBld.ToString();
@@ -116,17 +116,17 @@ public class StoresIssue : System.Web.UI.Page,IRequiresSessionState
             foreach (DataRow row in dt.Rows)
             {
                 string id = row["ItemId"].ToString();
-                int requirdQty = int.Parse(row["Quantity"].ToString());
-                int issuedQty = int.Parse(row["QuantityIssued"] == DBNull.Value ? "0" : row["QuantityIssued"].ToString());
+                double requirdQty = double.Parse(row["Quantity"].ToString());
+                double issuedQty = double.Parse(row["QuantityIssued"] == DBNull.Value ? "0" : row["QuantityIssued"].ToString());
                 strBld.Append("<tr class='gvItemStyleNew'>");
                 strBld.Append("<td>" + id + "</td>");
                 strBld.Append("<td><input type='checkbox' id='chkSelect' onclick='RowCheckBoxClick(" + i + ",this)' " + (!AllowNew ? "disabled='disabled'" : "") + "></td>");
-                strBld.Append("<td>" + row["ItemName"].ToString() + "</td>");
-                strBld.Append("<td>" + row["UnitName"].ToString() + "</td>");
+                strBld.Append("<td>" + HttpUtility.HtmlEncode(row["ItemName"].ToString()) + "</td>");
+                strBld.Append("<td>" + HttpUtility.HtmlEncode(row["UnitName"].ToString()) + "</td>");
                 strBld.Append("<td align='right'>" + requirdQty.ToString() + "</td>");
-                strBld.Append("<td>" + row["Purpose"].ToString() + "</td>");
+                strBld.Append("<td>" + HttpUtility.HtmlEncode(row["Purpose"].ToString()) + "</td>");
                 strBld.Append("<td style='text-align:right'>" + issuedQty.ToString() + "</td>");
-                strBld.Append("<td align='right'><input type='text' onfocus=\"selectContent(this)\" onkeypress='validate(event);' onblur='validateEmpty(this)' id='txtqty_" + id + "' style='width:75%' style='text-align:right' disabled='disabled' value='" + Convert.ToString(requirdQty - issuedQty) + "' /></td>");
+                strBld.Append("<td align='right'><input type='text' onfocus=\"selectContent(this)\" onkeypress='validate(event);' onblur='validateEmpty(this)' id='txtqty_" + id + "' style='width:75%;text-align:right' disabled='disabled' value='" + Convert.ToString(requirdQty - issuedQty) + "' /></td>");
                 strBld.Append("<td><input type='text' id='txtremarks_" + id + "' disabled='disabled'/></td></tr>");
                 ++i;
             }

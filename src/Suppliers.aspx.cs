@@ -23,7 +23,7 @@ public partial class Suppliers : System.Web.UI.Page
         category.Append("<option value='0' >--Select--</option>");
         foreach (DataRow dr in dt.Rows)
         {
-            category.Append("<option  value='" + dr["CatId"].ToString() + "'>" + dr["CatName"].ToString() + "</option>");
+            category.Append("<option  value='" + dr["CatId"].ToString() + "'>" + HttpUtility.HtmlEncode(dr["CatName"].ToString()) + "</option>");
         }
         category.Append("</select>");
 
@@ -69,12 +69,12 @@ public partial class Suppliers : System.Web.UI.Page
             int SINo = 1;
             foreach (DataRow dr in dt.Rows)
             {
-                sb.Append("<tr align='left' name='" + dr["SupplierId"].ToString() + "' title='" + dr["Address"].ToString() + "'>");
-                sb.Append("<td name='" + dr["EmailID"].ToString() + "'>" + SINo + "</td>");
-                sb.Append("<td name='" + dr["WebSite"].ToString() + "'>" + dr["SupplierName"].ToString() + "</td>");
-                sb.Append("<td>" + dr["Location"].ToString() + "</td>");
-                sb.Append("<td>" + dr["ContactPerson"].ToString() + "</td>");
-                sb.Append("<td>" + dr["Phone"].ToString() + "</td>");
+                sb.Append("<tr align='left' name='" + dr["SupplierId"].ToString() + "' title='" + HttpUtility.HtmlEncode(dr["Address"].ToString()) + "'>");
+                sb.Append("<td name='" + HttpUtility.HtmlEncode(dr["EmailID"].ToString()) + "'>" + SINo + "</td>");
+                sb.Append("<td name='" + HttpUtility.HtmlEncode(dr["WebSite"].ToString()) + "'>" + HttpUtility.HtmlEncode(dr["SupplierName"].ToString()) + "</td>");
+                sb.Append("<td>" + HttpUtility.HtmlEncode(dr["Location"].ToString()) + "</td>");
+                sb.Append("<td>" + HttpUtility.HtmlEncode(dr["ContactPerson"].ToString()) + "</td>");
+                sb.Append("<td>" + HttpUtility.HtmlEncode(dr["Phone"].ToString()) + "</td>");
                 sb.Append("<td><div class='editimage' onclick='OnSupplierEditClick(" + SINo + ")' style='display:" + (AllowEdit ? "block" : "none") + "'></div></td>");
                 sb.Append("<td><div class='deleteimage' onclick='OnSupplierDeleteClick(" + dr["SupplierId"].ToString() + ")' style='display:" + (AllowDelete ? "block" : "none") + "'></div></td></tr>");
                 SINo++;

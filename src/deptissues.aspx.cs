@@ -85,9 +85,8 @@ public class Stores_DeptIssues : System.Web.UI.Page, System.Web.SessionState.IRe
     [AjaxMethod(HttpSessionStateRequirement.Read)]
     public string LoadEquipments()
     {
-        // A missing DepartmentId converts to 0; values outside Int16 range throw an
-        // OverflowException.
-        int dept = Convert.ToInt16(Session["DepartmentId"]);
+        // A missing DepartmentId converts to 0.
+        int dept = Convert.ToInt32(Session["DepartmentId"]);
         StringBuilder sb = new StringBuilder();
         CAPStoresDAL dalIndent = new CAPStoresDAL();
         DataTable dtEquipments = dalIndent.GetEquipmentListByDepartment(dept);
@@ -107,7 +106,7 @@ public class Stores_DeptIssues : System.Web.UI.Page, System.Web.SessionState.IRe
     {
         StringBuilder sb = new StringBuilder();
         CAPStoresDAL dalIndent = new CAPStoresDAL();
-        int dept = Convert.ToInt16(Session["DepartmentId"]);
+        int dept = Convert.ToInt32(Session["DepartmentId"]);
         DataTable dtConsumable =null;
         DataTable dtConsumableStock = null;
         DataSet result = dalIndent.getItemsToPlaceIndent(CatId, SubCatId, EquipmentId, dept);
@@ -128,7 +127,7 @@ public class Stores_DeptIssues : System.Web.UI.Page, System.Web.SessionState.IRe
         
         sb.Append("<table id='tblConsumablesList' width='98%' cellspacing='0' cellpadding='2'>");
         sb.Append("<tr class='gvHeaderStyle'>");
-        sb.Append("<td style='width:3%'><input type='checkbox' id='chkHead'   onclick=OnClickHeaderCheckBox('tblConsumablesList',0,this)" + (!AllowEdit ? "disabled='disabled'" : "") + " ></td>");
+        sb.Append("<td style='width:3%'><input type='checkbox' id='chkHead'   onclick=OnClickHeaderCheckBox('tblConsumablesList',0,this) " + (!AllowEdit ? "disabled='disabled'" : "") + " ></td>");
         sb.Append("<td style='width:4%;display:none;' align='left'>Consumable Id</td>");
         if (EquipmentId > 0)
         {
@@ -152,8 +151,7 @@ public class Stores_DeptIssues : System.Web.UI.Page, System.Web.SessionState.IRe
                 DataRow dr = dtConsumable.Rows[i];
 
 
-                // ConsumableId must fit in Int16 or the conversion throws.
-                int consumableId = Convert.ToInt16(dr["ConsumableId"]);
+                int consumableId = Convert.ToInt32(dr["ConsumableId"]);
 
                 sb.Append("<tr>");
                 sb.Append("<td><input type='checkbox' id='chkSelect'   onclick=\"RowCheckBoxClick('tblConsumablesList'," + row + ",this)\"" + (!AllowEdit ? "disabled='disabled'" : "") + " ></td>");
@@ -178,7 +176,7 @@ public class Stores_DeptIssues : System.Web.UI.Page, System.Web.SessionState.IRe
                 }
                 sb.Append("<td style='text-align:center'>" + qty + "</td>");
                 // Quantity and remarks start disabled; the row checkbox script enables them.
-                sb.Append("<td style='text-align:right'><input type='text' id='txtqty_'"+i.ToString()+" value='0'  onfocus=\"selectContent(this)\" onkeypress='validate(event);' onblur='validateEmpty(this)'  style='width:80%;text-align:right' disabled='true'></td>");
+                sb.Append("<td style='text-align:right'><input type='text' id='txtqty_"+i.ToString()+"' value='0'  onfocus=\"selectContent(this)\" onkeypress='validate(event);' onblur='validateEmpty(this)'  style='width:80%;text-align:right' disabled='true'></td>");
                 sb.Append("<td><input type='text' id='txtPurpose' style='width:96%' disabled='true'></td>");
                 
               

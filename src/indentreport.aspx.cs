@@ -115,7 +115,7 @@ public partial class Stores_IndentsReports : System.Web.UI.Page
             DeptmntId = int.Parse(System.Web.HttpContext.Current.Session["DepartmentId"].ToString());
             if (System.Web.HttpContext.Current.Session["LevelId"].ToString() == "1")
             {
-                DeptmntId = General.GetAdminDepartmentId();
+                DeptmntId = DeptId > 0 ? DeptId : General.GetAdminDepartmentId();
             }
         }
 
@@ -177,8 +177,8 @@ public partial class Stores_IndentsReports : System.Web.UI.Page
                 sb.Append("<td align='center' class='cellBorder'>" + HttpUtility.HtmlEncode(dr["IssuedDate"].ToString()) + "</td>");
                 sb.Append("<td align='center' class='cellBorder'>" + HttpUtility.HtmlEncode(dr["QuantityIssued"].ToString()) + "</td>");
                 sb.Append("<td align='center' class='cellBorder'>" + HttpUtility.HtmlEncode(dr["Remarks"].ToString()) + "</td>");
-                TotalIndentValue += Convert.ToInt16(dr["ReqQty"].ToString());
-                TotalIssuedValue += Convert.ToInt16(dr["QuantityIssued"].ToString());
+                TotalIndentValue += Convert.ToDouble(dr["ReqQty"].ToString());
+                TotalIssuedValue += Convert.ToDouble(dr["QuantityIssued"].ToString());
 
                 sb.Append("</tr>");
                 SerialNo++;

@@ -37,7 +37,7 @@ public class Stores_stockadjustment : System.Web.UI.Page,IRequiresSessionState
         strBld.Append("<option value='0' >--select--</option>");
         foreach (DataRow row in dtCat.Rows)
         {
-            strBld.Append("<option  value='" + row["CatId"].ToString() + "'>" + row["CatName"].ToString() + "</option>");
+            strBld.Append("<option  value='" + row["CatId"].ToString() + "'>" + HttpUtility.HtmlEncode(row["CatName"].ToString()) + "</option>");
         }
         strBld.Append("</select>");
         return strBld.ToString();
@@ -54,7 +54,7 @@ public class Stores_stockadjustment : System.Web.UI.Page,IRequiresSessionState
         strBld.Append("<option value='0' >--select--</option>");
         foreach (DataRow row in dt.Rows)
         {
-            strBld.Append("<option  value='" + row["SubCatId"].ToString() + "'>" + row["SubCatName"].ToString() + "</option>");
+            strBld.Append("<option  value='" + row["SubCatId"].ToString() + "'>" + HttpUtility.HtmlEncode(row["SubCatName"].ToString()) + "</option>");
         }
         strBld.Append("</select>");
         return strBld.ToString();
@@ -70,7 +70,7 @@ public class Stores_stockadjustment : System.Web.UI.Page,IRequiresSessionState
         strBld.Append("<option value='0' >--select--</option>");
         foreach (DataRow row in dt.Rows)
         {
-            strBld.Append("<option  value='" + row["ItemId"].ToString() + "'>" + row["ItemName"].ToString() + "</option>");
+            strBld.Append("<option  value='" + row["ItemId"].ToString() + "'>" + HttpUtility.HtmlEncode(row["ItemName"].ToString()) + "</option>");
         }
         strBld.Append("</select>");
         return strBld.ToString();
@@ -99,9 +99,9 @@ public class Stores_stockadjustment : System.Web.UI.Page,IRequiresSessionState
             {
                 strBld.Append("<tr class='gvItemStyleNew'>");
                 strBld.Append("<td align='left' style='display:none;'>" + row["ItemId"].ToString() + "</td>");
-                strBld.Append("<td align='left'>" + row["SubCatName"].ToString() + "</td>");
-                strBld.Append("<td align='left'>" + row["ItemName"].ToString() + "</td>");
-                strBld.Append("<td align='left'>" + row["UnitName"].ToString() + "</td>");
+                strBld.Append("<td align='left'>" + HttpUtility.HtmlEncode(row["SubCatName"].ToString()) + "</td>");
+                strBld.Append("<td align='left'>" + HttpUtility.HtmlEncode(row["ItemName"].ToString()) + "</td>");
+                strBld.Append("<td align='left'>" + HttpUtility.HtmlEncode(row["UnitName"].ToString()) + "</td>");
                 strBld.Append("<td align='right'>" + row["QtyInStock"].ToString() + "</td>");
                 strBld.Append("<td align='center''><input type='text' id='txtActQty' onfocus=\"selectContent(this)\" onkeypress='validate(event);' onblur='validateEmpty(this)' ></td>");
                 strBld.Append("</tr>");
@@ -121,6 +121,10 @@ public class Stores_stockadjustment : System.Web.UI.Page,IRequiresSessionState
     public string SaveStockAdjustments(int ItemId, string Qty)
     {
         string result = "";
+        if (Session["UserId"] == null)
+        {
+            return "Sorry, your session has expired";
+        }
         CAPStoresDAL dalStores = new CAPStoresDAL();
         result = dalStores.UpdateStockWithActualStock(ItemId, double.Parse(Qty), Session["UserId"].ToString());
         return result;

@@ -91,6 +91,7 @@ public partial class Stores_stockregister : System.Web.UI.Page
                 strConsumables.Append("<tr  style='background-color:White' class='reportHeading1'>");
                 strConsumables.Append("<td style='height:35px;' colspan='4'>Sorry! No Items Found.</td>");
                 strConsumables.Append("</tr>");
+                strConsumables.Append("</table></div>");
             }
         }
        

@@ -504,12 +504,13 @@ namespace NsCAPDAL
                 + " LEFT JOIN Units u ON u.UnitId = i.UnitId WHERE l.PurchaseOrderId = @Id ORDER BY i.ItemName", "@Id", POId);
         }
 
-        public string DeletePurchaseOrder(int POId)
+        public string DeletePurchaseOrder(int POId, int DepartmentId)
         {
             return StoresDb.Save(db =>
             {
-                db.Exec("DELETE FROM PurchaseOrderItems WHERE PurchaseOrderId = @Id", "@Id", POId);
-                db.Exec("DELETE FROM PurchaseOrders WHERE PurchaseOrderId = @Id", "@Id", POId);
+                db.Exec("DELETE FROM PurchaseOrderItems WHERE PurchaseOrderId IN (SELECT PurchaseOrderId FROM PurchaseOrders WHERE PurchaseOrderId = @Id AND DepartmentId = @DepartmentId)",
+                    "@Id", POId, "@DepartmentId", DepartmentId);
+                db.Exec("DELETE FROM PurchaseOrders WHERE PurchaseOrderId = @Id AND DepartmentId = @DepartmentId", "@Id", POId, "@DepartmentId", DepartmentId);
             });
         }
 
@@ -659,9 +660,12 @@ namespace NsCAPDAL
         #endregion
 
         #region Receipt and purchase reports
-        public DataTable GetPos()
+        /// <summary>The department's orders of a supplier and with a line of an item (0 for any).</summary>
+        public DataTable GetPos(int SupplierId, int ItemId, int DepartmentId)
         {
-            return StoresDb.Query("SELECT PurchaseOrderId, PurchaseOrderNo FROM PurchaseOrders ORDER BY PurchaseOrderNo");
+            return StoresDb.Query("SELECT o.PurchaseOrderId, o.PurchaseOrderNo FROM PurchaseOrders o LEFT JOIN PurchaseOrderItems l ON l.PurchaseOrderId = o.PurchaseOrderId"
+                + " WHERE o.DepartmentId = @DepartmentId AND (@SupplierId = 0 OR o.SupplierId = @SupplierId) AND (@ItemId = 0 OR l.ItemId = @ItemId) ORDER BY o.PurchaseOrderNo",
+                "@SupplierId", SupplierId, "@ItemId", ItemId, "@DepartmentId", DepartmentId);
         }
 
         public DataTable GetGrnNo(int POId)

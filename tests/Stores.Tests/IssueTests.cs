@@ -23,11 +23,11 @@ public class IssueTests(Site site)
         Assert.Contains("<option value='601'>601</option>", Indents(601));
         Assert.DoesNotContain("'601'", Indents(603));
 
-        Assert.Equal("", browser.CallText("StoresIssue", "SaveClick", new { IndentId = 601, StrItemIds = "6011|", StrItemQtys = "3|", StrRemarks = "first lot|" }));
+        Assert.Equal("", browser.CallText("StoresIssue", "SaveClick", new { IndentId = 601, StrItemIds = "6011|", StrItemQtys = "2.5|", StrRemarks = "first lot|" }));
         string lines = browser.CallText("StoresIssue", "GetIndentDetails", new { IndentId = 601, AllowNew = true });
-        Assert.Contains("<td style='text-align:right'>3</td><td align='right'><input type='text' onfocus=\"selectContent(this)\" onkeypress='validate(event);' onblur='validateEmpty(this)' id='txtqty_6011' style='width:75%' style='text-align:right' disabled='disabled' value='1' />", lines);
+        Assert.Contains("<td style='text-align:right'>2.5</td><td align='right'><input type='text' onfocus=\"selectContent(this)\" onkeypress='validate(event);' onblur='validateEmpty(this)' id='txtqty_6011' style='width:75%;text-align:right' disabled='disabled' value='1.5' />", lines);
 
-        Assert.Equal("", browser.CallText("StoresIssue", "SaveClick", new { IndentId = 601, StrItemIds = "6011|6012|", StrItemQtys = "1|2|", StrRemarks = "|short|" }));
+        Assert.Equal("", browser.CallText("StoresIssue", "SaveClick", new { IndentId = 601, StrItemIds = "6011|6012|", StrItemQtys = "1.5|2|", StrRemarks = "|short|" }));
         Assert.DoesNotContain("'601'", Indents(0));
         Assert.Contains("<td align='center'>4</td><td align='center'>4</td><td align='center'>6</td>",
             browser.CallText("Stores_IndentDetails", "GetIndentDetails", new { IndentId = 601, AllowNew = true }));

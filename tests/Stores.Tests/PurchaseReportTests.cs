@@ -22,6 +22,10 @@ public class PurchaseReportTests(Site site)
         Setup(1101);
         var browser = new Browser(site, 1101);
         Assert.Contains("<option  value='11012'>11012</option>", browser.CallText("Stores_ReceiptsReport", "getGrnNo", new { PoId = 11011 }));
+        string pos = browser.CallText("Stores_ReceiptsReport", "getPos", new { SupplierId = 1102, ItemId = 0 });
+        Assert.Contains(">PO-11012</option>", pos);
+        Assert.DoesNotContain("PO-11011", pos);
+        Assert.DoesNotContain("PO-11012", browser.CallText("Stores_ReceiptsReport", "getPos", new { SupplierId = 0, ItemId = 11012 }));
         object Args(int supplier, int item, string from) => new { SupplierId = supplier, ItemId = item, PoId = 0, FromDate = from, ToDate = "", _Type = "" };
         string report = browser.CallText("Stores_ReceiptsReport", "GetResults", Args(0, 0, ""));
         Assert.Contains("Dept 1101", report);

@@ -47,6 +47,8 @@ public class PurchasingTests(Site site)
         Assert.Equal("", browser.CallText("PurchaseOrder", "SavePurchaseOrder", Order(id, "PO-701A", 701, new[] { 7012 }, new[] { "4" }, new[] { "25" }, "100")));
         Assert.Contains("PO-701A</td><td align='center'>03/05/2026</td><td align='right' title='5,10'>104.50</td>", browser.CallText("PurchaseOrder", "FillPOs", new { }));
         Assert.Equal(1, browser.Call("PurchaseOrder", "GetPoDetails", new { PoId = id }).GetArrayLength());
+        new Browser(site, 1).CallText("PurchaseOrder", "DeletePurchaseOrder", new { poId = id });
+        Assert.Contains("PO-701A", browser.CallText("PurchaseOrder", "FillPOs", new { }));
         Assert.Equal("", browser.CallText("PurchaseOrder", "DeletePurchaseOrder", new { poId = id }));
         Assert.DoesNotContain("PO-701A", browser.CallText("PurchaseOrder", "FillPOs", new { }));
     }
