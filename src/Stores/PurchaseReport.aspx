@@ -1,4 +1,4 @@
-<%@ Page Title="Purchases Report" Language="C#" MasterPageFile="~/Stores/StoresMaster.master" AutoEventWireup="true" CodeBehind="stockentry.2.aspx.cs" Inherits="Stores_purchaseReport" %>
+<%@ Page Title="Purchases Report" Language="C#" MasterPageFile="~/Stores/StoresMaster.master" AutoEventWireup="true" CodeBehind="PurchaseReport.aspx.cs" Inherits="Stores_purchaseReport" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="StoresPlaceHolder" runat="Server">
 <script language="javascript" type="text/javascript">
 $(document).ready(function () {

@@ -1,4 +1,4 @@
-<%@ Page Title="Sub Categories" Language="C#" MasterPageFile="~/Stores/StoresMaster.master" AutoEventWireup="true" CodeBehind="deptindent.2.aspx.cs" Inherits="Stores_SubCategories" %>
+<%@ Page Title="Sub Categories" Language="C#" MasterPageFile="~/Stores/StoresMaster.master" AutoEventWireup="true" CodeBehind="SubCategories.aspx.cs" Inherits="Stores_SubCategories" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="StoresPlaceHolder" runat="Server">
 <script language="javascript" type="text/javascript">
 function _onBodyLoad()
