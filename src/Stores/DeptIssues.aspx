@@ -1,4 +1,4 @@
-<%@ Page Title="Department Consumption" Language="C#" MasterPageFile="~/Stores/StoresMaster.master" AutoEventWireup="true" CodeBehind="deptissues.aspx.cs" Inherits="Stores_DeptIssues" %>
+<%@ Page Title="Department Consumption" Language="C#" MasterPageFile="~/Stores/StoresMaster.master" AutoEventWireup="true" CodeBehind="DeptIssues.aspx.cs" Inherits="Stores_DeptIssues" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="StoresPlaceHolder" runat="Server">
 <script language="javascript" type="text/javascript">
 function _onBodyLoad()

@@ -1,5 +1,5 @@
 <%@ Page Language="C#" MasterPageFile="~/Stores/StoresMaster.master" AutoEventWireup="true"
-    CodeBehind="StocksAdjustmentReport.Aspx.cs" Inherits="Stores_stockadjustmentsreport" Title="Untitled Page" %>
+    CodeBehind="stockadjustmentsreport.aspx.cs" Inherits="Stores_stockadjustmentsreport" Title="Untitled Page" %>
 
 <asp:Content ID="Content1" ContentPlaceHolderID="StoresPlaceHolder" runat="server">
 <script language="javascript" type="text/javascript">
