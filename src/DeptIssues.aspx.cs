@@ -168,11 +168,11 @@ public class Stores_DeptIssues : System.Web.UI.Page, System.Web.SessionState.IRe
               
 
                 // Stock is matched by id in the second table; an item with no stock row shows 0.
-                DataRow[] row1 = dtConsumableStock.Select("ConsumableId="+consumableId);
+                DataRow[] stockRows = dtConsumableStock.Select("ConsumableId="+consumableId);
 
-                double qty = 0.0; if (row1.Length > 0)
+                double qty = 0.0; if (stockRows.Length > 0)
                 {
-                    qty = Convert.ToDouble(row1[0]["QtyInStock"].ToString());
+                    qty = Convert.ToDouble(stockRows[0]["QtyInStock"].ToString());
                 }
                 sb.Append("<td style='text-align:center'>" + qty + "</td>");
                 // Quantity and remarks start disabled; the row checkbox script enables them.

@@ -68,7 +68,7 @@ public class General
         return sb.ToString();
     }
 
-    public static string EncryptFromBase64String(string text)
+    public static string EncryptToBase64String(string text)
     {
         using (Aes aes = CreateAes())
         using (MemoryStream ms = new MemoryStream())
@@ -83,7 +83,7 @@ public class General
         }
     }
 
-    /// <summary>The text EncryptFromBase64String gave the token, or "" for a token it did not make.</summary>
+    /// <summary>The text EncryptToBase64String gave the token, or "" for a token it did not make.</summary>
     public static string DecryptFromBase64String(string token)
     {
         try

@@ -167,8 +167,8 @@ public partial class Stores_IssuesReport : System.Web.UI.Page
                  sb.Append("<td align='center' class='cellBorder'>--</td>");
                  sb.Append("<td align='center' class='cellBorder'>" + dr["QuantityIssued"].ToString() + "</td>");
                 sb.Append("<td align='left' class='cellBorder'>" + HttpUtility.HtmlEncode(dr["Remarks"].ToString()) + "&nbsp;</td>");
-                reqtotQty += Convert.ToDouble((dr["ReqQty"].ToString()));
-                issuedTotQty += Convert.ToDouble((dr["QuantityIssued"].ToString()));
+                reqtotQty += Convert.ToDouble(dr["ReqQty"].ToString());
+                issuedTotQty += Convert.ToDouble(dr["QuantityIssued"].ToString());
                 sb.Append("</tr>");
                 No = No + 1;
 

@@ -75,7 +75,7 @@ public class Stores_stockentry : System.Web.UI.Page, System.Web.SessionState.IRe
             dt1.Columns.Add("stockason",typeof(string));
             // The date is sent back encrypted with a "STOCKASON|" prefix so SaveStockItems can
             // check the round-tripped value.
-            dt1.Rows.Add(General.EncryptFromBase64String("STOCKASON|"+stockason));
+            dt1.Rows.Add(General.EncryptToBase64String("STOCKASON|"+stockason));
             resultSet.Tables.Add(dt1);
             
             return JsonConvert.SerializeObject(resultSet, Newtonsoft.Json.Formatting.Indented);

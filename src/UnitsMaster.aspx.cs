@@ -22,11 +22,11 @@ public partial class Stores_UnitsMaster : System.Web.UI.Page
         }
     }
     [Ajax.AjaxMethod()]
-    public string SaveEditDeleteUnits(int UnitIt, string UnitName, string TranType)
+    public string SaveEditDeleteUnits(int UnitId, string UnitName, string TranType)
     {
         string errMsg = "";
         CAPStoresDAL objStores = new CAPStoresDAL();
-        errMsg = objStores.InsertUpdateDeleteUnits(UnitIt, UnitName, TranType);               
+        errMsg = objStores.InsertUpdateDeleteUnits(UnitId, UnitName, TranType);               
         return errMsg;
     }
 

@@ -32,8 +32,8 @@ public class UnitsTests(Site site)
 
         Assert.Contains("Code Or Name Already Exists", AddUnit(browser, "GM2", "Gram Unit"));
 
-        Assert.Equal("", browser.CallText("Stores_UnitsMaster", "SaveEditDeleteUnits", new { UnitIt = int.Parse(kilogram), UnitName = "Kilograms Unit", TranType = "U" }));
-        Assert.Equal("", browser.CallText("Stores_UnitsMaster", "SaveEditDeleteUnits", new { UnitIt = int.Parse(gram), UnitName = "", TranType = "D" }));
+        Assert.Equal("", browser.CallText("Stores_UnitsMaster", "SaveEditDeleteUnits", new { UnitId = int.Parse(kilogram), UnitName = "Kilograms Unit", TranType = "U" }));
+        Assert.Equal("", browser.CallText("Stores_UnitsMaster", "SaveEditDeleteUnits", new { UnitId = int.Parse(gram), UnitName = "", TranType = "D" }));
         list = browser.CallText("Stores_UnitsMaster", "getUnits", new { AllowEdit = true, AllowDelete = true });
         Assert.Equal(kilogram, UnitId(list, "Kilograms Unit"));
         Assert.DoesNotContain("Gram Unit", list);
