@@ -76,8 +76,7 @@ public partial class Stores_IndentDetails : System.Web.UI.Page
     public string GetIndentDetails(int IndentId,bool AllowNew)
     {
         dalStores = new CAPStoresDAL();
-        DataTable dt = new DataTable();
-        dt = dalStores.GetIndentDetails(IndentId);
+        DataTable dt = dalStores.GetIndentDetails(IndentId);
         StringBuilder sb = new StringBuilder();
         if (dt.Rows.Count > 0)
         {

@@ -38,8 +38,7 @@ public partial class Stores_LabExperimentsReport : System.Web.UI.Page
         StringBuilder strConsumables = new StringBuilder();
         string  ReportHead = "Lab Experiments Report";
         CAPStoresDAL objCAPStoresDAL = new CAPStoresDAL();
-        DataTable dt = new DataTable();
-        dt = objCAPStoresDAL.GetExperimentsByLab(LabId);
+        DataTable dt = objCAPStoresDAL.GetExperimentsByLab(LabId);
         if (dt != null && dt.Rows.Count > 0)
         {
             strConsumables.Append("<div id='tblReport' style='background-color:White'>");

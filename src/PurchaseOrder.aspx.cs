@@ -91,7 +91,6 @@ public partial class PurchaseOrder : System.Web.UI.Page
             }
 
 
-            General objGeneral = new General();
             dalPOrder = new CAPStoresDAL();
             PODate = General.DateConversion(PODate);
             strval = dalPOrder.InsertUpdatePurchaseOrder(POId, DeptID, PONo, 0, 0, SupplierId, PODate, itemDS, double.Parse(totalAmount), double.Parse(discountAmount), double.Parse(vatPercent));
@@ -182,9 +181,8 @@ public partial class PurchaseOrder : System.Web.UI.Page
     [Ajax.AjaxMethod]
     public DataTable GetPoDetails(int PoId)
     {
-        DataTable dt = new DataTable();
         CAPStoresDAL dalPoItems = new CAPStoresDAL();
-        dt = dalPoItems.GetPurchaseOrderDetails(PoId);
+        DataTable dt = dalPoItems.GetPurchaseOrderDetails(PoId);
         return dt;
     }
     [Ajax.AjaxMethod(Ajax.HttpSessionStateRequirement.ReadWrite)]

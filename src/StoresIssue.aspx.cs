@@ -93,8 +93,7 @@ public class StoresIssue : System.Web.UI.Page,IRequiresSessionState
     public string GetIndentDetails(int IndentId,bool AllowNew)
     {
         dalStores = new CAPStoresDAL();
-        DataTable dt = new DataTable();
-        dt = dalStores.GetIndentDetails(IndentId);
+        DataTable dt = dalStores.GetIndentDetails(IndentId);
         StringBuilder strBld = new StringBuilder();
 
         strBld.Append("<table class='gvStyleNew' width='100%' cellspacing='1' cellpadding='1' id='tblItems'>");
